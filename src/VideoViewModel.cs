@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using UnityEngine;
+using com.sytelor;
+/// <summary>
+/// VideoView
+/// </summary>
+public class VideoViewModel : MonoBehaviour
+{
+    [SerializeField] private WrapContent _videoList;
+    private List<CompanyResourceItemModel> _videoData = new List<CompanyResourceItemModel>();
+    private Dictionary<GameObject, CompanyResourceItemModel> _videlDataList = new Dictionary<GameObject, CompanyResourceItemModel>();
+
+    void Start()
+    {
+        _InstVideo();
+    }
+
+    void _InstVideo()
+    {
+        ModelInfo.GetCompanyResourceCategory((keyValue) => 
+        {
+            bool key = keyValue.Key;
+            CompanyResourceCategoryResponseModel value = keyValue.Value;
+
+            // Videos come from the fourth category (index 3). A failed request or fewer than four
+            // categories shows the empty toast.
+            if (!key || value == null || value.list == null || value.list.Count < 4 || value.list[3] == null)
+            {
+                _InitListItem(null);
+                return;
+            }
+
+            ModelManager.GetCompanyResourceData(value.list[3], (list) => 
+            {
+                _InitListItem(list);
+            });
+        }, false);
+    }
+
+    void _InitListItem(List<CompanyResourceItemModel> listData)
+    {
+        int num = 0;
+        if (listData == null || listData.Count < 1)
+        {
+            num = 0;
+            PopupsManager.ShowToast("视频资源没有数据！", 2);
+        }
+        else
+        {
+            num = listData.Count;
+        }
+
+        // _videoData may be null here; _SetInfo checks it before indexing.
+        _videoData = listData;
+
+        _videoList.SetItemInfo (num, _SetInfo, _ClickProduct, null, false);
+    }
+    void _SetInfo(Transform t, int i)
+    {    
+        PictureInfo picInfo = t.GetComponent<PictureInfo>();
+        if (picInfo == null)
+        {
+            Debug.Log("视频没有绑定脚本！");
+            return;
+        }
+
+        if (_videoData == null || _videoData.Count < 1)
+        {
+            Debug.Log("没有视频数据！");
+            return;
+        }
+
+        picInfo.LoadDefaultImage();
+        
+        // Clicks resolve through _videlDataList, which gets an entry for this item only once this
+        // callback has run, even with a null image.
+        _videoData[i].GetThumbnail((image) => 
+        {
+            if (image == null)
+            {
+                Debug.Log("视频资源没有图片！");
+            }
+
+            if (!_videlDataList.ContainsKey(t.gameObject))
+            {
+                _videlDataList.Add(t.gameObject, _videoData[i]);
+            }
+            picInfo.SetPictureInfo(image, _videoData[i].name, i);
+        });
+
+        picInfo.RollEffct();
+    }
+
+    void _ClickProduct(GameObject g)
+    {
+        g.GetComponent<PictureInfo>().SetBorderColor();
+        _videlDataList[g].PlayVideo();
+    }
+}
