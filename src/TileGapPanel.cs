@@ -66,6 +66,7 @@ public class TileGapPanel : MonoBehaviour
 
     public void OpenBrickSetting()
     {
+        _cacheMaterial = PavingManager.Instance.BeginAdjust();
         _isClose = false;
         transform.GetChild(0).gameObject.SetActive(true);
         _tweenAlpha.Play(true);

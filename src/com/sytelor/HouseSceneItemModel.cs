@@ -442,9 +442,9 @@ namespace com.sytelor
 											}
 											dic[item] = value;
 											waitTime++;
-											// Recomputes only after more than count callbacks, and
-											// reports only once the average reaches 0.99.
-											if (waitTime > count)
+											// Recomputes once every count callbacks, and reports
+											// only once the average reaches 0.99.
+											if (waitTime >= count)
 											{
 												waitTime = 0;
 												float total = 0;

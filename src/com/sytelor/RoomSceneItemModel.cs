@@ -841,6 +841,7 @@ namespace com.sytelor
                         Debug.LogError(string.Format("{0}场景的{1}材质已丢失！", name, ((Component) item).name));
                         //重新添加材质
                         mat = new Material(Shader.Find("Legacy Shaders/Diffuse"));
+                        ((Component) item).GetComponent<Renderer>().sharedMaterial = mat;
                     }
                     //如果包含MeshFilter且没有MeshCollider，则自动添加MeshCollider
                     if (null != ((Component) item).GetComponent<MeshFilter>() &&

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace com.sytelor
+{
+	public class GoodsClassResponseModel : ResponseModel
+	{
+		public List<GoodsClassItemModel> list;
+
+		public GoodsClassResponseModel() : base()
+		{
+		}
+
+		/// <summary>
+		/// The payload is the tree of top-level categories.
+		/// </summary>
+		public void JsonToObject(string jsonText)
+		{
+			list = LitJson.JsonMapper.ToObject<List<GoodsClassItemModel>>(jsonText);
+		}
+	}
+}

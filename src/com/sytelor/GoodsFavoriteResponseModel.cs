@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace com.sytelor
+{
+	/// <summary>
+	/// The goods_common_id of each of the user's favourite products.
+	/// </summary>
+	public class GoodsFavoriteResponseModel : ResponseModel
+	{
+		public List<string> list;
+
+		public GoodsFavoriteResponseModel() : base()
+		{
+		}
+
+		public void JsonToObject(string jsonText)
+		{
+			list = LitJson.JsonMapper.ToObject<List<string>>(jsonText);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.sytelor
+{
+	public class HouseTypeItemModel : ItemModel
+	{
+		public string id;
+		public string name;
+	}
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace com.sytelor
+{
+	public class PavingTypeResponseModel : ResponseModel
+	{
+		public List<PavingTypeItemModel> list;
+
+		public PavingTypeResponseModel() : base()
+		{
+		}
+
+		public void JsonToObject(string jsonText)
+		{
+			list = LitJson.JsonMapper.ToObject<List<PavingTypeItemModel>>(jsonText);
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace com.sytelor
+{
+	/// <summary>
+	/// Base of every request; its public fields are posted as a JSON object.
+	/// </summary>
+	public class RequestModel
+	{
+		public RequestModel()
+		{
+		}
+	}
+}

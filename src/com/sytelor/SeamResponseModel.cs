@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace com.sytelor
+{
+	public class SeamResponseModel : ResponseModel
+	{
+		public List<SeamItemModel> list;
+
+		public SeamResponseModel() : base()
+		{
+		}
+
+		public void JsonToObject(string jsonText)
+		{
+			list = LitJson.JsonMapper.ToObject<List<SeamItemModel>>(jsonText);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace com.sytelor
+{
+	public class StyleTypeItemModel : ItemModel
+	{
+		public string id;
+		public string name;
+	}
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+namespace com.sytelor
+{
+	public class StyleTypeResponseModel : ResponseModel
+	{
+		public List<StyleTypeItemModel> list;
+
+		public StyleTypeResponseModel() : base()
+		{
+		}
+
+		public void JsonToObject(string jsonText)
+		{
+			list = LitJson.JsonMapper.ToObject<List<StyleTypeItemModel>>(jsonText);
+		}
+	}
+}

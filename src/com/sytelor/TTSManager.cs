@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace com.sytelor
+{
+	/// <summary>
+	/// The room's spoken description, through the device's text-to-speech (none in this build, so
+	/// nothing starts speaking); Silence cuts it off.
+	/// </summary>
+	public static class TTSManager
+	{
+		public static bool IsSpeaking { get; private set; }
+
+		public static void Silence()
+		{
+			IsSpeaking = false;
+			Debug.Log("TTS silenced");
+		}
+	}
+}

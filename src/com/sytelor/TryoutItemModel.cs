@@ -1,0 +1,9 @@
+namespace com.sytelor
+{
+	/// <summary>
+	/// A guest's trial application; the client reads none of its fields.
+	/// </summary>
+	public class TryoutItemModel : ItemModel
+	{
+	}
+}

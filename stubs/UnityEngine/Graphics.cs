@@ -1,0 +1,226 @@
+// Stand-in for Unity's textures, shaders, materials, renderers, meshes and render settings: they hold
+// what is set on them; nothing is drawn. Texture2D keeps its pixels (decoded/encoded with Stb).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using StbImageSharp;
+using StbImageWriteSharp;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public virtual int width => 0;
+        public virtual int height => 0;
+        public TextureWrapMode wrapMode { get; set; }
+        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
+        public int anisoLevel { get; set; } = 1;
+    }
+
+    /// <summary>Pixels are stored bottom row first, as Unity does.</summary>
+    public class Texture2D : Texture
+    {
+        Color32[] pixels;
+        int w, h;
+        public TextureFormat format { get; private set; }
+        public override int width => w;
+        public override int height => h;
+
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
+        {
+            w = width;
+            h = height;
+            format = textureFormat;
+            pixels = new Color32[w * h];
+        }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
+
+        internal override void OnCopied() => pixels = (Color32[])pixels.Clone();
+
+        /// <summary>Decodes PNG/JPG bytes; size and format follow the image (JPG gives RGB24).</summary>
+        public bool LoadImage(byte[] data, bool markNonReadable = false)
+        {
+            ImageResult img;
+            try { img = ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha); }
+            catch (Exception) { return false; }
+            if (img == null) return false;
+            w = img.Width;
+            h = img.Height;
+            format = data.Length > 1 && data[0] == 0xFF && data[1] == 0xD8 ? TextureFormat.RGB24 : TextureFormat.RGBA32;
+            pixels = new Color32[w * h];
+            for (int y = 0; y < h; y++)
+                for (int x = 0; x < w; x++)
+                {
+                    int i = ((h - 1 - y) * w + x) * 4;
+                    pixels[y * w + x] = new Color32(img.Data[i], img.Data[i + 1], img.Data[i + 2], img.Data[i + 3]);
+                }
+            return true;
+        }
+
+        byte[] Raw()
+        {
+            var raw = new byte[w * h * 4];
+            for (int y = 0; y < h; y++)
+                for (int x = 0; x < w; x++)
+                {
+                    Color32 c = pixels[y * w + x];
+                    int i = ((h - 1 - y) * w + x) * 4;
+                    raw[i] = c.r; raw[i + 1] = c.g; raw[i + 2] = c.b; raw[i + 3] = format == TextureFormat.RGB24 ? (byte)255 : c.a;
+                }
+            return raw;
+        }
+        public byte[] EncodeToPNG()
+        {
+            var ms = new MemoryStream();
+            new ImageWriter().WritePng(Raw(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
+            return ms.ToArray();
+        }
+        public byte[] EncodeToJPG(int quality = 75)
+        {
+            var ms = new MemoryStream();
+            new ImageWriter().WriteJpg(Raw(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms, quality);
+            return ms.ToArray();
+        }
+
+        public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
+        public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
+        /// <summary>Pixels are used as set; there is no GPU copy to update.</summary>
+        public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
+
+    }
+
+    public class Cubemap : Texture { }
+
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
+        internal static readonly Dictionary<string, object> globals = new Dictionary<string, object>();
+
+        /// <summary>Every name gives a shader (one per name).</summary>
+        public static Shader Find(string name)
+        {
+            if (!shaders.TryGetValue(name, out Shader s)) shaders[name] = s = new Shader { name = name };
+            return s;
+        }
+        public static void SetGlobalFloat(string name, float value) => globals[name] = value;
+        public static float GetGlobalFloat(string name) => globals.TryGetValue(name, out object v) && v is float f ? f : 0f;
+    }
+
+    public class Material : Object
+    {
+        Dictionary<string, object> values = new Dictionary<string, object>();
+        public Shader shader { get; set; }
+
+        public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
+        public Material(Material source) { shader = source.shader; name = source.name; values = new Dictionary<string, object>(source.values); }
+        internal override void OnCopied() => values = new Dictionary<string, object>(values);
+
+        T Get<T>(string key, T fallback) => values.TryGetValue(key, out object v) && v is T t ? t : fallback;
+        public bool HasProperty(string name) => values.ContainsKey(name);
+        public void SetTexture(string name, Texture value) => values[name] = value;
+        public Texture GetTexture(string name) => Get<Texture>(name, null);
+        public void SetFloat(string name, float value) => values[name] = value;
+        public float GetFloat(string name) => Get(name, 0f);
+        public void SetColor(string name, Color value) => values[name] = value;
+        public Color GetColor(string name) => Get(name, name == "_Color" ? Color.white : Color.clear);
+        public void SetVector(string name, Vector4 value) => values[name] = value;
+        public void SetTextureScale(string name, Vector2 value) => values[name + "_ST.scale"] = value;
+        public Vector2 GetTextureScale(string name) => Get(name + "_ST.scale", Vector2.one);
+        public void SetTextureOffset(string name, Vector2 value) => values[name + "_ST.offset"] = value;
+        public Vector2 GetTextureOffset(string name) => Get(name + "_ST.offset", Vector2.zero);
+
+        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
+        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
+        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+    }
+
+    public class Mesh : Object
+    {
+        public Bounds bounds { get; set; }
+    }
+
+    public class MeshFilter : Component
+    {
+        public Mesh sharedMesh { get; set; }
+        public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
+    }
+
+    public class Renderer : Component
+    {
+        Material[] shared = new Material[0];
+        bool instanced;
+        internal override void OnCopied() => instanced = false;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get => shared.Length > 0 ? shared[0] : null; set { shared = new[] { value }; instanced = false; } }
+        /// <summary>The renderer's own copies of its materials, made on first use.</summary>
+        public Material[] materials
+        {
+            get
+            {
+                if (!instanced) { shared = Array.ConvertAll(shared, m => m == null ? null : new Material(m)); instanced = true; }
+                return (Material[])shared.Clone();
+            }
+            set { shared = (Material[])value.Clone(); instanced = true; }
+        }
+        public Material material
+        {
+            get { Material[] m = materials; return m.Length > 0 ? m[0] : null; }
+            set { shared = new[] { value }; instanced = true; }
+        }
+        /// <summary>World box of the mesh's bounds (a point at the position without a mesh).</summary>
+        public Bounds bounds => Physics.WorldBounds(transform, GetComponent<MeshFilter>()?.sharedMesh?.bounds ?? default);
+    }
+
+    public class MeshRenderer : Renderer { }
+
+    public class Light : Behaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public float intensity { get; set; } = 1f;
+    }
+
+    public static class RenderSettings
+    {
+        public static Material skybox { get; set; }
+        public static Color ambientEquatorColor { get; set; }
+        public static Color ambientGroundColor { get; set; }
+        public static float ambientIntensity { get; set; } = 1f;
+        public static Color ambientLight { get; set; }
+        public static Rendering.AmbientMode ambientMode { get; set; }
+        public static Rendering.SphericalHarmonicsL2 ambientProbe { get; set; }
+        public static Color ambientSkyColor { get; set; }
+        public static Texture customReflection { get; set; }
+        public static Rendering.DefaultReflectionMode defaultReflectionMode { get; set; }
+        public static int defaultReflectionResolution { get; set; } = 128;
+        public static float flareFadeSpeed { get; set; } = 3f;
+        public static float flareStrength { get; set; } = 1f;
+        public static bool fog { get; set; }
+        public static Color fogColor { get; set; }
+        public static float fogDensity { get; set; }
+        public static float fogEndDistance { get; set; } = 300f;
+        public static FogMode fogMode { get; set; } = FogMode.ExponentialSquared;
+        public static float fogStartDistance { get; set; }
+        public static float haloStrength { get; set; } = 0.5f;
+        public static int reflectionBounces { get; set; } = 1;
+        public static float reflectionIntensity { get; set; } = 1f;
+    }
+
+    public class AudioListener : Behaviour { }
+
+    public class AudioSource : Behaviour
+    {
+        public bool isPlaying { get; private set; }
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
+    }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
+    public enum DefaultReflectionMode { Skybox, Custom }
+    /// <summary>Ambient probe coefficients (none are read here).</summary>
+    public struct SphericalHarmonicsL2 { }
+}
