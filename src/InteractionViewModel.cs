@@ -56,6 +56,8 @@ public class InteractionViewModel : MonoBehaviour
     void OnDestroy()
     {
         _Instance = null;
+        AppConfig.IsEnableTileOffset = false;
+        AppConfig.IsEnableTileRotation = false;
     }
 
     void Start()

@@ -82,7 +82,7 @@ public class MyButtonPlus : MonoBehaviour
 
         _SetButtonColor(_lastPlusButton, _lastPlusButton._spriteDefaultColor, _lastPlusButton._textDefaultColor);
 
-        _mRestAction?.Invoke();
+        _lastPlusButton._mRestAction?.Invoke();
 
         _lastPlusButton = null;
     }

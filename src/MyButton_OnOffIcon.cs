@@ -77,7 +77,7 @@ public class MyButton_OnOffIcon : MonoBehaviour
 
         LastButton._btnSelectIco.SetActive(false);
 
-        _mRestAction?.Invoke();
+        LastButton._mRestAction?.Invoke();
     }
 
     public  void RestButton()

@@ -142,6 +142,7 @@ public class ProductPanel : MonoBehaviour
             }
 
             // At start the products of the first top-level category are shown.
+            _currentSeriesModel = response.list[0];
             InstProduct(response.list[0]);
         }, false);
     }

@@ -382,13 +382,19 @@ namespace Server
                 _Find(_Collection(session, "room_scene"), "id", roomId, "room_scene_id");
             }
             Dictionary<string, byte[]> faces = new Dictionary<string, byte[]>();
+            JsonNode overwritten = null;
             if ("panorama" == op.Coll)
             {
                 int slots;
                 int.TryParse(_Text(session.Account, "panorama_count"), out slots);
                 if (null == item && all.Count >= slots)
                 {
-                    throw new Fail(1004, "no free panorama slot (" + slots + " in all)");
+                    // A trial account's new panorama takes the place of its oldest, as the client tells the user.
+                    if (0 == all.Count || _official.Contains(_Text(session.Account, "account")))
+                    {
+                        throw new Fail(1004, "no free panorama slot (" + slots + " in all)");
+                    }
+                    overwritten = all[0];
                 }
                 foreach (string face in Faces)
                 {
@@ -404,6 +410,7 @@ namespace Server
             }
             if (null == item)
             {
+                all.Remove(overwritten);
                 id = (_nextId++).ToString();
                 item = new JsonObject();
                 all.Add(item);

@@ -7,8 +7,7 @@ namespace com.sytelor
 {
     /// <summary>
     /// Maps each on-screen marker to the 3D point it follows and repositions it every frame while
-    /// tracking is enabled. Start must run before any Add or AddToDict call, since the map is
-    /// created there.
+    /// tracking is enabled.
     /// </summary>
     public class HotspotManager : Singleton<HotspotManager>
     {
@@ -34,7 +33,7 @@ namespace com.sytelor
 
         private Dictionary<Transform, Vector3> _dicts = null;
 
-        private void Start()
+        private void Awake()
         {
             _dicts = new Dictionary<Transform, Vector3>();
         }

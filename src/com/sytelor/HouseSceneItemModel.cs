@@ -369,10 +369,7 @@ namespace com.sytelor
 										if (isNeedUpdate)
 										{
 											List<RoomSceneItemModel> list = dict.room_list.FindAll(f => { bool flag = true; return f.HasUpdate() == flag; });
-											// FindAll never returns null, so an empty list skips
-											// this branch. Progress then never reaches 1 and
-											// downloading stays set.
-											if (null == list)
+											if (0 == list.Count)
 											{
 												this._downloadProgress = 1;
 												this._isDownloading = false;
@@ -417,7 +414,7 @@ namespace com.sytelor
 								else
 								{
 									List<RoomSceneItemModel> list = dict.room_list.FindAll(item => { return !item.IsDownloaded(); });
-									if (null == list)
+									if (0 == list.Count)
 									{
 										this._downloadProgress = 1;
 										this._isDownloading = false;

@@ -1,0 +1,91 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The room view's product catalogue (jobs 12 and 13).
+/// </summary>
+public class ProductTests
+{
+    const string List = "InteractionView/ProductPanel/_productList";
+
+    /// <summary>
+    /// The names the product list shows, in order.
+    /// </summary>
+    internal static List<string> Products(TestApp app)
+    {
+        return app.Find(List).GetComponentsInChildren<Product>().Where(p => p.name.StartsWith("Item"))
+            .OrderBy(p => p.transform.GetSiblingIndex()).Select(p => p.transform.Find("_name").GetComponent<UILabel>().text).ToList();
+    }
+
+    const string Series = "InteractionView/ProductSeriesPanel/_seriesParent";
+
+    static string[] Categories(TestApp app)
+    {
+        return app.Find(Series).GetComponentsInChildren<ProductCategory>().Select(c => c._productSeries.stc_name).ToArray();
+    }
+
+    static void TapCategory(TestApp app, string name)
+    {
+        RoomTests.Tap(app, app.Find(Series).GetComponentsInChildren<ProductCategory>().First(c => c._productSeries.stc_name == name).gameObject);
+    }
+
+    [Fact]
+    public void CatalogueGoesThroughThreeCategoryLevelsToFavouritesAndBackToTheSeries()
+    {
+        using (TestApp app = new TestApp())
+        {
+            RoomTests.OpenRoom(app, 0);
+            Assert.Equal(new[] { "Carrara white", "Grey stone", "Oak plank" }, Products(app));
+
+            app.Click("InteractionView/ProductPanel/_mOpenSeries");
+            Assert.Equal(new[] { "Floor tiles", "Wall tiles" }, Categories(app));
+            TapCategory(app, "Wall tiles");
+            Assert.Equal(new[] { "Ceramic" }, Categories(app));
+            TapCategory(app, "Ceramic");
+            Assert.Equal(new[] { "Glazed" }, Categories(app));
+            Assert.Equal(new[] { "Gold waistline", "Gold waistline edge" }, Products(app));
+            app.Click("InteractionView/CurrentProductCategory/_first");
+            TapCategory(app, "Floor tiles");
+            Assert.Equal(new[] { "Marble look", "Wood look" }, Categories(app));
+            TapCategory(app, "Wood look");
+            Assert.Equal(new[] { "Oak plank" }, Products(app));
+            Assert.Equal("Wood look", app.Text("InteractionView/ProductPanel/_mOpenSeries/_name"));
+            app.Click("InteractionView/ProductSeriesPanel/_seriesBg/_mClose");
+
+            app.Click("InteractionView/ProductPanel/_favorite");
+            Assert.Equal(new[] { "Grey stone" }, Products(app));
+            app.Click("InteractionView/ProductPanel/_backSeries");
+            Assert.Equal(new[] { "Oak plank" }, Products(app));
+            Assert.True(app.IsShown("InteractionView/ProductPanel/_mOpenSeries"));
+        }
+    }
+
+    [Fact]
+    public void SearchFindsProductsOfEveryCategoryByNameOrCode()
+    {
+        using (TestApp app = new TestApp())
+        {
+            RoomTests.OpenRoom(app, 0);
+            app.Click("InteractionView/ProductPanel/_search");
+            app.Type("InteractionView/SearchPanel/_searchInput", "w-40");
+            Assert.Equal(new[] { "Gold waistline", "Gold waistline edge" }, Products(app));
+            app.Type("InteractionView/SearchPanel/_searchInput", "GREY");
+            Assert.Equal(new[] { "Grey stone" }, Products(app));
+        }
+    }
+
+    [Fact]
+    public void BackFromFavouritesShowsTheFirstCategoryWhenNoneWasChosen()
+    {
+        using (TestApp app = new TestApp())
+        {
+            RoomTests.OpenRoom(app, 0);
+            app.Click("InteractionView/ProductPanel/_favorite");
+            Assert.Equal(new[] { "Grey stone" }, Products(app));
+            app.Click("InteractionView/ProductPanel/_backSeries");
+            Assert.Equal(new[] { "Carrara white", "Grey stone", "Oak plank" }, Products(app));
+        }
+    }
+}

@@ -1,0 +1,136 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using com.sytelor;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Room scenes, house scenes and hotspots (jobs 18 to 20).
+/// </summary>
+public class SceneTests
+{
+    static T Answer<T>(TestApp app, System.Action<System.Action<T>> call)
+    {
+        T result = default(T);
+        call(value => result = value);
+        app.Frames();
+        return result;
+    }
+
+    [Fact]
+    public void RoomSceneDownloadsOpensAndClosesKeepingItsThumbnailAndOpenTime()
+    {
+        using (TestApp app = new TestApp())
+        {
+            app.Login();
+            app.Click("HomeView/_interaction");
+            Assert.Equal("Living room", app.Text("SceneView/_roomList/Item0/_name"));
+            Assert.Equal("Bedroom", app.Text("SceneView/_roomList/Item1/_name"));
+            Assert.Equal(4, app.Get<UITexture>("SceneView/_roomList/Item1/_image").mainTexture.width);
+            string asset = AppConfig.RoomAssetDirectory + "bedroom_v1.json";
+            Assert.False(File.Exists(asset));
+
+            app.Click("SceneView/_roomList/Item1");
+            Assert.True(File.Exists(asset));
+            Assert.True(app.IsShown("InteractionView"));
+            Assert.False(app.IsShown("SceneView"));
+            Assert.Equal("woshi01", AppConfig.RoomSceneMeshRoot.name);
+            RoomSceneItemModel room = AppConfig.CurrentRoomSceneInstance;
+            Assert.True(room.GetRecentOpenTimestamp() > 0);
+            Assert.True(ClientInfo.FindScene(SceneType.HouseScene, "1").RecentOpenTimestamp > 0);
+
+            app.Click("InteractionView/_back");
+            Assert.True(app.IsShown("SceneView"));
+            Assert.Null(ShowroomScene.Find("InteractionView"));
+            Assert.Equal(0, AppConfig.RoomRoot.childCount);
+            Assert.True(File.Exists(AppConfig.ClientRoomSceneDataDirectory + "2.jpg"));
+            Assert.Equal(Screen.width, Answer<Texture2D>(app, room.GetThumbnail).width);
+        }
+    }
+
+    [Fact]
+    public void HouseSceneDownloadsItsRoomsAndGrowsIntoItsHotspotMap()
+    {
+        using (TestApp app = new TestApp())
+        {
+            app.Login();
+            app.Click("HomeView/_interaction");
+            Assert.Equal("Garden apartment", app.Text("SceneView/_houseList/Item0/_name"));
+            Assert.Equal(4, app.Get<UITexture>("SceneView/_houseList/Item0/_image").mainTexture.width);
+            HouseSceneItemModel house = Answer<List<HouseSceneItemModel>>(app, ModelManager.GetAllHouseScenes).Single();
+            Assert.False(Answer<bool>(app, house.IsDownloaded));
+            Assert.Equal("98m² - Modern - Two bedrooms", Answer<string>(app, house.GetDisplayName));
+
+            app.Click("SceneView/_houseList/Item0");
+            app.Wait(1.5f);
+            Assert.True(app.IsShown("SceneHotSpotView"));
+            Assert.Equal("Garden apartment", app.Text("SceneHotSpotView/_houseName"));
+            Assert.True(app.IsShown("SceneHotSpotView/_hotSpotObjParent/house1(Clone)/woshi01"));
+            Assert.False(app.IsShown("SceneHotSpotView/_mainTexture"));
+            Assert.True(Answer<bool>(app, house.IsDownloaded));
+
+            GameObject opened = Answer<GameObject>(app, done => house.OpenRoomScene("keting01", done));
+            Assert.Same(opened.transform, AppConfig.RoomRoot.GetChild(0));
+            Assert.Equal("Living room", AppConfig.CurrentRoomSceneInstance.name);
+        }
+    }
+
+    [Fact]
+    public void HotspotIsAddedMovedSavedAndRemovedOnTheServerAndFollowsTheCamera()
+    {
+        using (TestApp app = new TestApp())
+        {
+            RoomTests.OpenRoom(app, 0);
+            RoomSceneItemModel room = AppConfig.CurrentRoomSceneInstance;
+            HotspotManager hotspots = HotspotManager.Instance;
+            Transform marker = new GameObject("marker").transform;
+            marker.SetParent(ShowroomScene.UIRoot, false);
+            Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
+
+            HotspotItemModel added = Answer<HotspotItemModel>(app, done => hotspots.Add(HotspotType.Furniture, marker, (ok, item) => done(item)));
+            Assert.False(string.IsNullOrEmpty(added.id));
+            Assert.Equal(3, Answer<List<HotspotItemModel>>(app, done => ModelManager.GetHotspotsFromRoomScene(room, done)).Count);
+            Assert.True(marker.gameObject.activeSelf);
+            Assert.Equal(Vector3.zero, marker.localPosition);
+
+            hotspots.OnMoveStart();
+            Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height, 0);
+            Assert.True(Answer<bool>(app, done => hotspots.OnMoveEnd(added, marker, (ok, item) => done(ok))));
+            added.name = "Sofa corner";
+            Assert.True(Answer<bool>(app, added.Save));
+            HotspotItemModel saved = Answer<List<HotspotItemModel>>(app, done => ModelManager.GetHotspotsFromRoomScene(room, done)).Single(h => h.id == added.id);
+            Assert.Equal("Sofa corner", saved.name);
+            Assert.True(float.Parse(saved.world_position_y) > 0);
+            Assert.True(marker.localPosition.y > 0);
+
+            Camera.main.transform.Rotate(0, 180, 0);
+            app.Frames(1);
+            Assert.False(marker.gameObject.activeSelf);
+
+            Assert.True(Answer<bool>(app, done => added.Remove(marker, done)));
+            Assert.Equal(2, Answer<List<HotspotItemModel>>(app, done => ModelManager.GetHotspotsFromRoomScene(room, done)).Count);
+            Camera.main.transform.Rotate(0, 180, 0);
+            app.Frames(1);
+            Assert.False(marker.gameObject.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void HouseOpensWhenItsRoomsWereDownloadedBefore()
+    {
+        using (TestApp app = new TestApp())
+        {
+            app.Login();
+            app.Click("HomeView/_interaction");
+            for (int i = 0; i < 2; i++)
+            {
+                app.Click("SceneView/_roomList/Item" + i);
+                app.Click("InteractionView/_back");
+            }
+            app.Click("SceneView/_houseList/Item0");
+            app.Wait(1.5f);
+            Assert.True(app.IsShown("SceneHotSpotView/_hotSpotObjParent/house1(Clone)"));
+        }
+    }
+}
