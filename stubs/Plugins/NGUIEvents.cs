@@ -16,8 +16,6 @@ public class EventDelegate
         mCallback = call;
     }
 
-    public bool isValid { get { return mCallback != null; } }
-
     public bool Execute()
     {
         if (mCallback == null) return false;

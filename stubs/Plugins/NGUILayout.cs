@@ -114,14 +114,4 @@ public class SpringPanel : MonoBehaviour
             if (onFinished != null) onFinished();
         }
     }
-
-    public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-    {
-        SpringPanel sp = go.GetComponent<SpringPanel>();
-        if (sp == null) sp = go.AddComponent<SpringPanel>();
-        sp.target = pos;
-        sp.strength = strength;
-        sp.enabled = true;
-        return sp;
-    }
 }

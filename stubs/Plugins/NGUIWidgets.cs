@@ -22,9 +22,6 @@ public class UIWidget : UIRect
 
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
 
-    /// <summary>Width / height kept while the ratio is locked; taken from the size when the lock is set.</summary>
-    public float aspectRatio { get { return mAspect; } }
-
     public AspectRatioSource keepAspectRatio
     {
         get { return mKeep; }

@@ -35,8 +35,6 @@ namespace UnityEngine
 
         public Object[] LoadAllAssets() => root ? new Object[] { root } : new Object[0];
 
-        public Object LoadAsset(string name) => root && string.Equals(root.name, name, StringComparison.OrdinalIgnoreCase) ? root : null;
-
         public void Unload(bool unloadAllLoadedObjects)
         {
             if (unloadAllLoadedObjects && root) DestroyImmediate(root);

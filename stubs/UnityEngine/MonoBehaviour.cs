@@ -26,7 +26,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, c => c == routine);
         public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(this, c => c.routine == routine);
-        public void StopAllCoroutines() => Host.StopCoroutines(this, c => true);
     }
 
     public class YieldInstruction { }

@@ -48,7 +48,6 @@ namespace UnityEngine
             if (!IsNull(obj)) Host.DestroyNow(obj);
         }
         /// <summary>There are no scene loads here, so every object already survives them.</summary>
-        public static void DontDestroyOnLoad(Object target) { }
 
         public static Object Instantiate(Object original) => Instantiate(original, null, false);
         public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
