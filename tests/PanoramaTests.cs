@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using com.sytelor;
 using UnityEngine;
 using Xunit;
@@ -128,9 +127,6 @@ public class PanoramaTests
         const string view = "SceneHotSpotView/";
         using (TestApp app = new TestApp())
         {
-            GameObject prefab = (GameObject)Resources.Load("Views/SceneHotSpotView");
-            typeof(SceneHotSpotViewModel).GetField("_maxWidth", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(prefab.GetComponent<SceneHotSpotViewModel>(), 1600);
             app.Login();
             app.Click("HomeView/_interaction");
             UITexture thumbnail = app.Get<UITexture>("SceneView/_houseList/Item0/_image");

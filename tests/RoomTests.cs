@@ -168,9 +168,7 @@ public class RoomTests
             Assert.Equal("3", app.Text(View + "_tileGapPanel/_sliderValue"));
             Assert.Equal(0.35f, ShaderUtility.GetGapWidth(Floor));
 
-            GameObject grey = Object.Instantiate(Host.MakePlaceholder(typeof(BrickColor)), app.Find(View + "_tileGapPanel/_brickColorGroup").transform);
-            grey.transform.Find("_color").GetComponent<UISprite>().color = new Color32(128, 128, 128, 255);
-            Tap(app, grey);
+            app.Click(View + "_tileGapPanel/_brickColorGroup/Grey");
             Assert.Equal(new Color32(128, 128, 128, 255), ColorExpand.ToColor32(ShaderUtility.GetGapColor(Floor)));
             app.Click(View + "_tileGapPanel/_close");
             app.Click(View + "_undoBtn");
