@@ -251,6 +251,11 @@ public class RoomTests
             Assert.Equal(new[] { "Gold waistline", "", "Gold waistline edge" }, Slots(app));
             TapProduct(app, "Gold waistline");
             Assert.Equal(new[] { "Gold waistline", "Gold waistline", "Gold waistline edge" }, Slots(app));
+
+            Material waistline = Area("QYXBottom/QYXBottom_1").GetComponent<Renderer>().sharedMaterial;
+            Tap(app, Area("QYXBottom/QYXBottom_1"));
+            Assert.NotNull(waistline.GetTexture("_GreenTex"));
+            Assert.Equal(0f, waistline.GetFloat("_HideGreenTex"));
         }
     }
 

@@ -20,8 +20,8 @@ namespace com.sytelor
 		private PavingAreaScheme.State _adjustBefore;
 
 		/// <summary>
-		/// Paves the area with the pattern's channels (one product without a pattern); a channel
-		/// with no product of its own takes the main one.
+		/// Paves the area with the pattern's channels (one product without a pattern, three for a
+		/// waistline pair); a channel with no product of its own takes the main one.
 		/// </summary>
 		public void Pave(PavingAreaScheme area)
 		{
@@ -31,6 +31,12 @@ namespace com.sytelor
 			}
 			_currentArea = area;
 			int count = null == PavingTypeItem ? 1 : Mathf.Clamp(int.Parse(PavingTypeItem.display_channel_number), 1, 4);
+			// A waistline pair (use codes 9/10, 11/12) always fills three channels, as PavePassPanel shows them.
+			string use = ProductItem_Main.goods_common_use.Combine();
+			if (null != PavingTypeItem && ("9" == use || "11" == use))
+			{
+				count = 3;
+			}
 			var channels = new[] {ProductItem_Main, ProductItem_Red, ProductItem_Green, ProductItem_Blue};
 			var products = new List<GoodsCommonItemModel>();
 			for (int i = 0; i < count; ++i)
