@@ -209,6 +209,17 @@ public class CalculatorViewModel : MonoBehaviour
         _costResultDel = new System.Action(OnCost);
     }
 
+    void Update()
+    {
+        OnResult(ref _hLenght, HouseLength);
+        OnResult(ref _hWidth, HouseWidth);
+        OnResult(ref _tLenght, TileLength);
+        OnResult(ref _tWidth, TileWidth);
+        OnResult(ref _mAttritionRate, AttritionRate);
+        OnResult(ref _mPrice, ProductPrice);
+        NextInput();
+    }
+
     #region 事件监听
     void AddEvent()
     {

@@ -3,7 +3,6 @@ using UnityEngine;
 /// <summary>
 /// The calculator's keypad, a child of the calculator view. Each child of the keypad is a key named by what
 /// it types ("0" to "9", "."), or "Delete" (removes the last character) or "Next" (goes to the next input).
-/// The totals are worked out again whenever an input of the calculator changes, by key or by typing.
 /// </summary>
 public class MyKeyboard : MonoBehaviour
 {
@@ -30,10 +29,6 @@ public class MyKeyboard : MonoBehaviour
         foreach (Transform key in transform)
         {
             UIEventListener.Get(key.gameObject).onClick += _OnKey;
-        }
-        foreach (UIInput input in _calculator.GetComponentsInChildren<UIInput>(true))
-        {
-            EventDelegate.Add(input.onChange, _OnInputChange);
         }
     }
 
@@ -69,18 +64,6 @@ public class MyKeyboard : MonoBehaviour
         else
         {
             input.value = value + key.name;
-        }
-    }
-
-    /// <summary>
-    /// The tile count comes first, since the cost uses it.
-    /// </summary>
-    private void _OnInputChange()
-    {
-        if (_calculator.TotalResultDel != null)
-        {
-            _calculator.TotalResultDel();
-            _calculator.TotalCostDel();
         }
     }
 }

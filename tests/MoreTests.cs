@@ -92,6 +92,13 @@ public class MoreTests
             Assert.Equal("84", app.Text("CalculatorView/_totalTile"));
             Assert.Equal("8400.0", app.Text("CalculatorView/_totalPrice"));
 
+            // Enter moves on to the next input, as the keypad's Next does.
+            app.Click("CalculatorView/_houseLength");
+            Host.SetKey(KeyCode.Return, true);
+            app.Frames();
+            Host.SetKey(KeyCode.Return, false);
+            Assert.Same(app.Get<UIInput>("CalculatorView/_houseWidth"), app.Get<CalculatorViewModel>("CalculatorView").CurrentInput);
+
             app.Click("CalculatorView/_back");
             Assert.True(app.IsShown("MoreView"));
             Assert.Null(ShowroomScene.Find("CalculatorView"));
