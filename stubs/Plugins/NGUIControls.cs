@@ -1,5 +1,5 @@
 // Stand-in for NGUI's controls: UIInput, UIToggle, UIProgressBar with UISlider and UIScrollBar. Setting a
-// value that changes runs its onChange list, with the control as the static current meanwhile.
+// value that changes runs its onChange list (for UIInput, with the input as the static current meanwhile).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,7 +14,7 @@ public class UIInput : MonoBehaviour
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
-    /// <summary>The label showing the text: the one set, else the first in the children, else a new child.</summary>
+    /// <summary>The label showing the text: the first in the children, else a new child.</summary>
     public UILabel label
     {
         get
@@ -32,25 +32,15 @@ public class UIInput : MonoBehaviour
             }
             return mLabel;
         }
-        set
-        {
-            mLabel = value;
-            if (mDefaultText == null && value != null) mDefaultText = value.text;
-        }
     }
 
-    /// <summary>Shown by the label while the value is empty.</summary>
+    /// <summary>The label's first text, shown while the value is empty.</summary>
     public string defaultText
     {
         get
         {
             UILabel l = label;
-            return mDefaultText ?? "";
-        }
-        set
-        {
-            mDefaultText = value ?? "";
-            UpdateLabel();
+            return mDefaultText;
         }
     }
 
@@ -82,15 +72,12 @@ public class UIInput : MonoBehaviour
 
     void UpdateLabel()
     {
-        UILabel l = label;
-        l.text = mValue.Length > 0 ? mValue : defaultText;
+        label.text = mValue.Length > 0 ? mValue : defaultText;
     }
 }
 
 public class UIToggle : MonoBehaviour
 {
-    public static UIToggle current;
-
     bool mValue;
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -102,10 +89,7 @@ public class UIToggle : MonoBehaviour
         {
             if (mValue == value) return;
             mValue = value;
-            UIToggle prev = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = prev;
         }
     }
 
@@ -118,8 +102,6 @@ public class UIToggle : MonoBehaviour
 
 public class UIProgressBar : MonoBehaviour
 {
-    public static UIProgressBar current;
-
     float mValue = 1f;
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -133,10 +115,7 @@ public class UIProgressBar : MonoBehaviour
             value = Mathf.Clamp01(value);
             if (mValue == value) return;
             mValue = value;
-            UIProgressBar prev = current;
-            current = this;
             EventDelegate.Execute(onChange);
-            current = prev;
         }
     }
 }
@@ -147,8 +126,6 @@ public class UISlider : UIProgressBar
 
 public class UIScrollBar : UIProgressBar
 {
-    float mSize = 1f;
-
-    /// <summary>Visible part of the content, 0 to 1.</summary>
-    public float barSize { get { return mSize; } set { mSize = Mathf.Clamp01(value); } }
+    /// <summary>Visible part of the content: all of it, as nothing is laid out here.</summary>
+    public float barSize { get { return 1f; } }
 }

@@ -1,14 +1,11 @@
 // Stand-in for NGUI's tweens: UITweener with TweenAlpha, TweenPosition and TweenScale. A tween plays only
-// when told (Play, PlayForward, PlayReverse), moves linearly from `from` to `to` over `duration` seconds of
-// frames after `delay`, applies the value to its object, and runs onFinished when a play ends.
+// when told (Play), moves linearly from `from` to `to` over `duration` seconds of frames after `delay`,
+// applies the value to its object, and runs onFinished when a play ends.
 using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    /// <summary>The tween whose onFinished is running.</summary>
-    public static UITweener current;
-
     public float duration = 1f;
     public float delay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -47,10 +44,7 @@ public abstract class UITweener : MonoBehaviour
         if (mDirection > 0f ? mFactor >= 1f : mFactor <= 0f)
         {
             enabled = false;
-            UITweener prev = current;
-            current = this;
             EventDelegate.Execute(onFinished);
-            current = prev;
         }
     }
 
@@ -62,10 +56,6 @@ public abstract class UITweener : MonoBehaviour
         mPlayed = true;
         enabled = true;
     }
-
-    public void PlayForward() { Play(true); }
-
-    public void PlayReverse() { Play(false); }
 
     /// <summary>Back to the start of the current direction, with the value applied.</summary>
     public void ResetToBeginning()
@@ -111,15 +101,9 @@ public class TweenPosition : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Vector3 value
-    {
-        get { return transform.localPosition; }
-        set { transform.localPosition = value; }
-    }
-
     protected override void OnUpdate(float factor)
     {
-        value = Vector3.Lerp(from, to, factor);
+        transform.localPosition = Vector3.Lerp(from, to, factor);
     }
 }
 
@@ -128,14 +112,8 @@ public class TweenScale : UITweener
     public Vector3 from = Vector3.one;
     public Vector3 to = Vector3.one;
 
-    public Vector3 value
-    {
-        get { return transform.localScale; }
-        set { transform.localScale = value; }
-    }
-
     protected override void OnUpdate(float factor)
     {
-        value = Vector3.Lerp(from, to, factor);
+        transform.localScale = Vector3.Lerp(from, to, factor);
     }
 }

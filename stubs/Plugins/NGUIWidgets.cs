@@ -1,5 +1,5 @@
 // Stand-in for NGUI's widgets and panels (UIRect, UIWidget, UILabel, UISprite, UITexture, UIPanel, UIRoot):
-// they keep size, colour, alpha, depth, text, sprite and texture; nothing is drawn.
+// they keep size, colour, alpha, text, sprite and texture; nothing is drawn.
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -15,8 +15,6 @@ public class UIWidget : UIRect
     int mWidth = 100, mHeight = 100;
     AspectRatioSource mKeep;
     float mAspect = 1f;
-
-    public int depth;
 
     public Color color { get { return mColor; } set { mColor = value; } }
 
@@ -92,7 +90,6 @@ public class UIPanel : UIRect
     float mAlpha = 1f;
     Vector2 mClipOffset;
 
-    public int depth;
     public OnClippingMoved onClipMove;
 
     public override float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }

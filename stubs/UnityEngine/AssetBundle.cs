@@ -33,13 +33,10 @@ namespace UnityEngine
             }
         }
 
-        public Object[] LoadAllAssets() => root ? new Object[] { root } : new Object[0];
+        public Object[] LoadAllAssets() => new Object[] { root };
 
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (unloadAllLoadedObjects && root) DestroyImmediate(root);
-            destroyed = true;
-        }
+        /// <summary>The loaded assets stay.</summary>
+        public void Unload(bool unloadAllLoadedObjects) => destroyed = true;
 
         static string Text(JsonElement e, string key, string fallback)
             => e.TryGetProperty(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : fallback;

@@ -29,10 +29,9 @@ namespace UnityEngine
 
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         public static Vector3 mousePosition { get; set; }
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
     }
 
     public static class Application
@@ -74,11 +73,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void Log(object message, Object context) => Log(message);
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception e) => Console.Error.WriteLine("Exception: " + e);
     }
 
@@ -87,9 +83,7 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         public static Object Load(string path) => assets.TryGetValue(path, out Object o) && o ? o : null;
-        public static Object Load(string path, Type type) { Object o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
-        public static T Load<T>(string path) where T : Object => Load(path) as T;
-        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation(true);
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
     }
 
     /// <summary>Kept in prefs.json under Application.persistentDataPath, written on every change.</summary>
@@ -120,43 +114,35 @@ namespace UnityEngine
         }
         public static void SetString(string key, string value) => Set(key, value);
         public static void SetInt(string key, int value) => Set(key, value);
-        public static void SetFloat(string key, float value) => Set(key, value);
-        public static string GetString(string key, string defaultValue = "")
-            => Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
-        public static int GetInt(string key, int defaultValue = 0)
-            => Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f)
-            => Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
+        public static string GetString(string key)
+            => Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : "";
+        public static int GetInt(string key)
+            => Data.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int i) ? i : 0;
         public static void DeleteKey(string key) { Data.Remove(key); Save(); }
     }
 
     public static class SystemInfo
     {
-        public static string operatingSystem { get; set; } = Environment.OSVersion.ToString();
+        public static string operatingSystem { get; } = Environment.OSVersion.ToString();
         public static OperatingSystemFamily operatingSystemFamily => Application.platform switch
         {
             RuntimePlatform.WindowsPlayer or RuntimePlatform.WindowsEditor => OperatingSystemFamily.Windows,
             RuntimePlatform.OSXPlayer or RuntimePlatform.OSXEditor => OperatingSystemFamily.MacOSX,
-            RuntimePlatform.LinuxPlayer or RuntimePlatform.LinuxEditor => OperatingSystemFamily.Linux,
+            RuntimePlatform.LinuxPlayer => OperatingSystemFamily.Linux,
             _ => OperatingSystemFamily.Other
         };
-        public static string deviceModel { get; set; } = "PC";
+        public static string deviceModel { get; } = "PC";
         public static bool supportsGyroscope { get; set; }
     }
 
     /// <summary>Built-in layers plus project layers, numbered from 8 on first use of a name.</summary>
-    public struct LayerMask
+    public static class LayerMask
     {
         static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "" };
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         public static int NameToLayer(string layerName)
         {
-            if (string.IsNullOrEmpty(layerName)) return -1;
             int i = names.IndexOf(layerName);
             if (i >= 0) return i;
-            if (names.Count >= 32) return -1;
             names.Add(layerName);
             return names.Count - 1;
         }

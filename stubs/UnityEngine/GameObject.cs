@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: components, activity, tags/layers, messages, Find.
+// Stand-in for Unity's GameObject: components, activity, tags, messages, Find.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,9 +12,7 @@ namespace UnityEngine
         bool _active = true;
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -38,14 +36,9 @@ namespace UnityEngine
         }
         internal void SetActiveSilently(bool value) => _active = value;
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
-            foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in rc.Types)
-                    if (GetComponent(req) == null) AddComponent(req);
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
             components.Add(c);
@@ -79,27 +72,10 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            if (!Host.SendMessage(this, methodName, value) && options == SendMessageOptions.RequireReceiver && activeInHierarchy)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
-        }
+        /// <summary>Calls the method of that name on each script here; none need have it.</summary>
+        public void SendMessage(string methodName, object value) => Host.SendMessage(this, methodName, value);
 
-        /// <summary>Finds an active live object by name, or by path "a/b" from a root.</summary>
-        public static GameObject Find(string name)
-        {
-            string[] parts = name.Split('/');
-            bool rooted = name.StartsWith("/");
-            string first = rooted ? parts[1] : parts[0];
-            string rest = string.Join("/", parts.Skip(rooted ? 2 : 1));
-            foreach (GameObject go in Host.LiveObjects())
-            {
-                if (go.name != first || !go.activeInHierarchy || (rooted && go.transform.parent != null)) continue;
-                if (rest.Length == 0) return go;
-                Transform t = go.transform.Find(rest);
-                if (t != null && t.go.activeInHierarchy) return t.go;
-            }
-            return null;
-        }
+        /// <summary>The first active live object of that name.</summary>
+        public static GameObject Find(string name) => Host.LiveObjects().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
     }
 }

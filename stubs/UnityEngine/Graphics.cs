@@ -1,4 +1,4 @@
-// Stand-in for Unity's textures, shaders, materials, renderers, meshes and render settings: they hold
+// Stand-in for Unity's textures, shaders, materials, renderers, mesh components and render settings: they hold
 // what is set on them; nothing is drawn. Texture2D keeps its pixels (decoded/encoded with Stb).
 using System;
 using System.Collections.Generic;
@@ -34,12 +34,11 @@ namespace UnityEngine
             format = textureFormat;
             pixels = new Color32[w * h];
         }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
 
         internal override void OnCopied() => pixels = (Color32[])pixels.Clone();
 
         /// <summary>Decodes PNG/JPG bytes; size and format follow the image (JPG gives RGB24).</summary>
-        public bool LoadImage(byte[] data, bool markNonReadable = false)
+        public bool LoadImage(byte[] data)
         {
             ImageResult img;
             try { img = ImageResult.FromMemory(data, StbImageSharp.ColorComponents.RedGreenBlueAlpha); }
@@ -76,18 +75,17 @@ namespace UnityEngine
             new ImageWriter().WritePng(Raw(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
             return ms.ToArray();
         }
-        public byte[] EncodeToJPG(int quality = 75)
+        public byte[] EncodeToJPG()
         {
             var ms = new MemoryStream();
-            new ImageWriter().WriteJpg(Raw(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms, quality);
+            new ImageWriter().WriteJpg(Raw(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms, 75);
             return ms.ToArray();
         }
 
         public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
         /// <summary>Pixels are used as set; there is no GPU copy to update.</summary>
-        public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
-
+        public void Apply() { }
     }
 
     public class Cubemap : Texture { }
@@ -113,7 +111,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
 
         public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-        public Material(Material source) { shader = source.shader; name = source.name; values = new Dictionary<string, object>(source.values); }
         internal override void OnCopied() => values = new Dictionary<string, object>(values);
 
         T Get<T>(string key, T fallback) => values.TryGetValue(key, out object v) && v is T t ? t : fallback;
@@ -123,63 +120,27 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => values[name] = value;
         public float GetFloat(string name) => Get(name, 0f);
         public void SetColor(string name, Color value) => values[name] = value;
-        public Color GetColor(string name) => Get(name, name == "_Color" ? Color.white : Color.clear);
+        public Color GetColor(string name) => Get(name, Color.clear);
         public void SetVector(string name, Vector4 value) => values[name] = value;
         public void SetTextureScale(string name, Vector2 value) => values[name + "_ST.scale"] = value;
-        public Vector2 GetTextureScale(string name) => Get(name + "_ST.scale", Vector2.one);
         public void SetTextureOffset(string name, Vector2 value) => values[name + "_ST.offset"] = value;
         public Vector2 GetTextureOffset(string name) => Get(name + "_ST.offset", Vector2.zero);
 
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
-        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Vector2 mainTextureScale { get => Get("_MainTex_ST.scale", Vector2.one); set => SetTextureScale("_MainTex", value); }
     }
 
-    public class Mesh : Object
-    {
-        public Bounds bounds { get; set; }
-    }
-
-    public class MeshFilter : Component
-    {
-        public Mesh sharedMesh { get; set; }
-        public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
-    }
+    public class MeshFilter : Component { }
 
     public class Renderer : Component
     {
-        Material[] shared = new Material[0];
-        bool instanced;
-        internal override void OnCopied() => instanced = false;
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get => shared.Length > 0 ? shared[0] : null; set { shared = new[] { value }; instanced = false; } }
-        /// <summary>The renderer's own copies of its materials, made on first use.</summary>
-        public Material[] materials
-        {
-            get
-            {
-                if (!instanced) { shared = Array.ConvertAll(shared, m => m == null ? null : new Material(m)); instanced = true; }
-                return (Material[])shared.Clone();
-            }
-            set { shared = (Material[])value.Clone(); instanced = true; }
-        }
-        public Material material
-        {
-            get { Material[] m = materials; return m.Length > 0 ? m[0] : null; }
-            set { shared = new[] { value }; instanced = true; }
-        }
-        /// <summary>World box of the mesh's bounds (a point at the position without a mesh).</summary>
-        public Bounds bounds => Physics.WorldBounds(transform, GetComponent<MeshFilter>()?.sharedMesh?.bounds ?? default);
+        public Material sharedMaterial { get; set; }
     }
 
     public class MeshRenderer : Renderer { }
 
-    public class Light : Behaviour
-    {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-    }
+    public class Light : Behaviour { }
 
     public static class RenderSettings
     {
@@ -219,8 +180,8 @@ namespace UnityEngine
 
 namespace UnityEngine.Rendering
 {
-    public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
-    public enum DefaultReflectionMode { Skybox, Custom }
+    public enum AmbientMode { Skybox = 0, Flat = 3 }
+    public enum DefaultReflectionMode { Skybox }
     /// <summary>Ambient probe coefficients (none are read here).</summary>
     public struct SphericalHarmonicsL2 { }
 }

@@ -15,15 +15,15 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
+        static readonly List<Object> destroys = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static bool inFrame;
         const float Eps = 1e-4f;
 
         #region Frames
 
-        /// <summary>Runs one frame: pending Starts, due Invokes, coroutine steps, Update, LateUpdate,
-        /// end-of-frame coroutines and destroys; then Time advances by deltaTime.</summary>
+        /// <summary>Runs one frame: pending Starts, due Invokes, coroutine steps, Update and destroys;
+        /// then Time advances by deltaTime.</summary>
         public static void RunFrame(float deltaTime)
         {
             inFrame = true;
@@ -33,24 +33,17 @@ namespace UnityEngine
                 RunStarts();
                 foreach (Invocation inv in invokes.Where(i => i.due <= Time.time + Eps).OrderBy(i => i.due).ToList())
                 {
-                    if (!invokes.Contains(inv)) continue;
-                    invokes.Remove(inv);
-                    if (inv.mb) Call(inv.mb, FindMethod(inv.mb.GetType(), inv.name, true), null);
+                    if (invokes.Remove(inv) && inv.mb) Call(inv.mb, FindMethod(inv.mb.GetType(), inv.name, true), null);
                 }
-                StepCoroutines(false);
+                StepCoroutines();
                 foreach (MonoBehaviour mb in Behaviours()) if (mb.isOn && mb.started) Call(mb, "Update");
-                foreach (MonoBehaviour mb in Behaviours()) if (mb.isOn && mb.started) Call(mb, "LateUpdate");
-                StepCoroutines(true);
-                foreach (var d in destroys.Where(d => d.at <= Time.time + Eps).ToList())
-                {
-                    destroys.Remove(d);
-                    if (d.obj) DestroyNow(d.obj);
-                }
+                var due = destroys.ToList();
+                destroys.Clear();
+                foreach (Object d in due) if (d) DestroyNow(d);
             }
             finally
             {
                 Input.down.Clear();
-                Input.up.Clear();
                 Time.time += deltaTime;
                 Time.frameCount++;
                 inFrame = false;
@@ -73,7 +66,6 @@ namespace UnityEngine
             Resources.assets.Clear();
             Input.held.Clear();
             Input.down.Clear();
-            Input.up.Clear();
             Input.mousePosition = Vector3.zero;
             Application.Reset();
             Shader.globals.Clear();
@@ -94,11 +86,11 @@ namespace UnityEngine
             Resources.assets[path] = asset;
         }
 
-        /// <summary>Presses (down) or releases a key; GetKeyDown/GetKeyUp hold until the next frame ends.</summary>
+        /// <summary>Presses (down) or releases a key; GetKeyDown holds until the next frame ends.</summary>
         public static void SetKey(KeyCode key, bool down)
         {
-            if (down && Input.held.Add(key)) Input.down.Add(key);
-            if (!down && Input.held.Remove(key)) Input.up.Add(key);
+            if (!down) Input.held.Remove(key);
+            else if (Input.held.Add(key)) Input.down.Add(key);
         }
 
         static void RunStarts()
@@ -138,10 +130,10 @@ namespace UnityEngine
             return methods[key] = found;
         }
 
-        static bool Call(MonoBehaviour mb, string name) => Call(mb, FindMethod(mb.GetType(), name), null);
-        static bool Call(MonoBehaviour mb, MethodInfo m, object arg)
+        static void Call(MonoBehaviour mb, string name) => Call(mb, FindMethod(mb.GetType(), name), null);
+        static void Call(MonoBehaviour mb, MethodInfo m, object arg)
         {
-            if (m == null) return false;
+            if (m == null) return;
             object[] args = null;
             if (m.GetParameters().Length == 1)
             {
@@ -156,16 +148,13 @@ namespace UnityEngine
             {
                 Debug.LogException(ex is TargetInvocationException && ex.InnerException != null ? ex.InnerException : ex);
             }
-            return true;
         }
 
-        internal static bool SendMessage(GameObject go, string name, object value)
+        internal static void SendMessage(GameObject go, string name, object value)
         {
-            if (!go || !go.activeInHierarchy) return false;
-            bool any = false;
+            if (!go || !go.activeInHierarchy) return;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToArray())
-                if (mb) any |= Call(mb, FindMethod(mb.GetType(), name), value);
-            return any;
+                if (mb) Call(mb, FindMethod(mb.GetType(), name), value);
         }
 
         /// <summary>Brings each MonoBehaviour under go to its state: Awake once when first in an active
@@ -191,7 +180,7 @@ namespace UnityEngine
                 else if (!on && mb.isOn)
                 {
                     mb.isOn = false;
-                    if (!go.activeInHierarchy) StopCoroutines(mb, c => true);
+                    if (!go.activeInHierarchy) StopCoroutines(mb);
                     Call(mb, "OnDisable");
                 }
             }
@@ -210,20 +199,19 @@ namespace UnityEngine
                 invokes.Add(new Invocation { mb = mb, name = name, due = Time.time + time });
         }
         internal static void CancelInvoke(MonoBehaviour mb, string name) => invokes.RemoveAll(i => i.mb == mb && (name == null || i.name == name));
-        internal static bool IsInvoking(MonoBehaviour mb, string name) => invokes.Any(i => i.mb == mb && (name == null || i.name == name));
 
         internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
         {
-            var co = new Coroutine { owner = mb, routine = routine };
+            var co = new Coroutine { owner = mb };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, Func<Coroutine, bool> which)
+        static void StopCoroutines(MonoBehaviour mb)
         {
-            foreach (Coroutine co in coroutines.Where(c => c.owner == mb && which(c)).ToList())
+            foreach (Coroutine co in coroutines.Where(c => c.owner == mb).ToList())
             {
                 co.done = true;
                 coroutines.Remove(co);
@@ -241,10 +229,7 @@ namespace UnityEngine
                 catch (Exception ex) { Debug.LogException(ex); break; }
                 if (co.done) return;
                 if (!more) { co.stack.Pop(); continue; }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                co.waitingOn = y;
-                co.resumeAt = y is WaitForSeconds w ? Time.time + w.seconds : 0f;
+                if (top.Current is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.frame = inFrame ? Time.frameCount : -1;
                 return;
             }
@@ -252,22 +237,14 @@ namespace UnityEngine
             coroutines.Remove(co);
         }
 
-        static void StepCoroutines(bool endOfFrame)
+        /// <summary>Whatever a coroutine yields (null, a finished AsyncOperation) it resumes in the next frame.</summary>
+        static void StepCoroutines()
         {
             foreach (Coroutine co in coroutines.ToList())
             {
                 if (co.done) continue;
                 if (!co.owner) { coroutines.Remove(co); continue; }
-                object y = co.waitingOn;
-                bool ready = endOfFrame ? y is WaitForEndOfFrame
-                    : !(y is WaitForEndOfFrame) && co.frame != Time.frameCount && (y switch
-                    {
-                        WaitForSeconds _ => Time.time + Eps >= co.resumeAt,
-                        AsyncOperation op => op.isDone,
-                        Coroutine c => c.done,
-                        _ => true
-                    });
-                if (ready) Step(co);
+                if (co.frame != Time.frameCount) Step(co);
             }
         }
 
@@ -275,7 +252,7 @@ namespace UnityEngine
 
         #region Destroy
 
-        internal static void ScheduleDestroy(Object obj, float t) => destroys.Add((obj, Time.time + t));
+        internal static void ScheduleDestroy(Object obj) => destroys.Add(obj);
 
         internal static void DestroyNow(Object obj)
         {
@@ -314,7 +291,7 @@ namespace UnityEngine
             if (c is MonoBehaviour mb)
             {
                 CancelInvoke(mb, null);
-                StopCoroutines(mb, co => true);
+                StopCoroutines(mb);
             }
         }
 
@@ -322,7 +299,7 @@ namespace UnityEngine
 
         #region Copies and placeholders
 
-        internal static Object Clone(Object original, Transform parent, bool worldSpace)
+        internal static Object Clone(Object original, Transform parent)
         {
             GameObject src = original as GameObject ?? (original as Component)?.gameObject;
             if (src == null)
@@ -335,13 +312,13 @@ namespace UnityEngine
             GameObject root = CopyTree(src, map);
             root.name = src.name + "(Clone)";
             foreach (Component c in map.Values.OfType<Component>()) if (!(c is Transform)) Remap(c, map);
-            if (worldSpace || (parent == null && src.transform.parent != null))
+            if (parent == null && src.transform.parent != null)
             {
                 root.transform.localPosition = src.transform.position;
                 root.transform.localRotation = src.transform.rotation;
                 root.transform.localScale = src.transform.lossyScale;
             }
-            if (parent != null) root.transform.SetParent(parent, worldSpace);
+            if (parent != null) root.transform.SetParent(parent, false);
             Refresh(root);
             return map[original];
         }
@@ -350,7 +327,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var dst = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var dst = new GameObject(src.name) { tag = src.tag };
             dst.SetActiveSilently(src.activeSelf);
             map[src] = dst;
             map[src.transform] = dst.transform;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's MonoBehaviour and its yield instructions: Invoke, coroutines, AsyncOperation.
+// Stand-in for Unity's MonoBehaviour and what its coroutines yield: Invoke, coroutines, AsyncOperation.
 using System;
 using System.Collections;
 
@@ -9,10 +9,7 @@ namespace UnityEngine
         internal bool awoken, isOn, started;
 
         public void Invoke(string methodName, float time) => Host.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => Host.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Host.CancelInvoke(this, methodName);
-        public bool IsInvoking() => Host.IsInvoking(this, null);
-        public bool IsInvoking(string methodName) => Host.IsInvoking(this, methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -24,39 +21,18 @@ namespace UnityEngine
             }
             return Host.StartCoroutine(this, routine);
         }
-        public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(this, c => c == routine);
-        public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(this, c => c.routine == routine);
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal readonly float seconds;
-        public WaitForSeconds(float seconds) { this.seconds = seconds; }
-    }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    /// <summary>A running coroutine; yielding it waits until it ends.</summary>
-    public sealed class Coroutine : YieldInstruction
+    /// <summary>A running coroutine.</summary>
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
-        internal IEnumerator routine;
         internal readonly System.Collections.Generic.Stack<IEnumerator> stack = new System.Collections.Generic.Stack<IEnumerator>();
-        internal object waitingOn;
-        internal float resumeAt;
         internal int frame;
         internal bool done;
     }
 
-    /// <summary>Something that finishes later; a coroutine yielding it resumes once isDone.</summary>
-    public class AsyncOperation : YieldInstruction
-    {
-        readonly bool _done;
-        public AsyncOperation() { }
-        internal AsyncOperation(bool done) { _done = done; }
-        public virtual bool isDone => _done;
-        public virtual float progress => isDone ? 1f : 0f;
-    }
+    /// <summary>Work that is already finished when it is returned (a web request, an unload); a coroutine
+    /// yielding it resumes in the next frame.</summary>
+    public class AsyncOperation { }
 }

@@ -1,7 +1,6 @@
 // Stand-in for Unity's Object, Component and Behaviour: names, Unity's "destroyed == null" rule,
 // Instantiate (hierarchy copy with references remapped), Destroy, Find helpers.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -38,43 +37,29 @@ namespace UnityEngine
         /// <summary>Lets a copy take its own collections (a material's values, a texture's pixels).</summary>
         internal virtual void OnCopied() { }
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t)
+        /// <summary>Takes effect at the end of the frame.</summary>
+        public static void Destroy(Object obj)
         {
-            if (!IsNull(obj)) Host.ScheduleDestroy(obj, t);
+            if (!IsNull(obj)) Host.ScheduleDestroy(obj);
         }
         public static void DestroyImmediate(Object obj)
         {
             if (!IsNull(obj)) Host.DestroyNow(obj);
         }
-        /// <summary>There are no scene loads here, so every object already survives them.</summary>
 
-        public static Object Instantiate(Object original) => Instantiate(original, null, false);
-        public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        public static Object Instantiate(Object original) => Instantiate(original, null);
+        public static Object Instantiate(Object original, Transform parent)
         {
             if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
-            return Host.Clone(original, parent, instantiateInWorldSpace);
+            return Host.Clone(original, parent);
         }
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null, false);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent, false);
-        public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Instantiate((Object)original, parent, worldSpace);
+        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            var list = new List<Object>();
-            foreach (GameObject go in Host.LiveObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (type.IsAssignableFrom(typeof(GameObject))) list.Add(go);
-                foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c)) list.Add(c);
-            }
-            return list.ToArray();
-        }
+        /// <summary>Components of type T on active live objects.</summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+            => Host.LiveObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
     }
 
     public class Component : Object
@@ -84,16 +69,13 @@ namespace UnityEngine
         public Transform transform => go?.transform;
         public override string name { get => go?.name; set { if (go != null) go.name = value; } }
         public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string tag) => go.CompareTag(tag);
+        public bool CompareTag(string tag) => go.tag == tag;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-            => go.SendMessage(methodName, value, options);
     }
 
     public class Behaviour : Component
@@ -105,6 +87,4 @@ namespace UnityEngine
             set { if (_enabled == value) return; _enabled = value; if (this is MonoBehaviour) Host.Refresh(go); }
         }
     }
-
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 }

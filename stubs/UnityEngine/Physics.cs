@@ -1,5 +1,5 @@
-// Stand-in for Unity's Camera, colliders and Physics.Raycast: a camera projects over Screen.width x
-// Screen.height (its rect); rays are tested against colliders' world boxes.
+// Stand-in for Unity's Camera and colliders: a camera projects over Screen.width x Screen.height (its rect);
+// colliders only hold what is set on them.
 using System.Linq;
 
 namespace UnityEngine
@@ -50,67 +50,17 @@ namespace UnityEngine
         }
     }
 
-    public struct RaycastHit
-    {
-        public Vector3 point { get; set; }
-        public float distance { get; set; }
-        public Collider collider { get; set; }
-        public Transform transform => collider?.transform;
-    }
-
+    /// <summary>Marks what can be tapped; a disabled collider takes no taps.</summary>
     public abstract class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        /// <summary>The collider's box in world space.</summary>
-        public abstract Bounds bounds { get; }
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = default;
-            if (!bounds.IntersectRay(ray, out float d) || d > maxDistance) return false;
-            hitInfo = new RaycastHit { point = ray.GetPoint(d), distance = d, collider = this };
-            return true;
-        }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
-        public override Bounds bounds => Physics.WorldBounds(transform, new Bounds(center, size));
     }
 
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-        public override Bounds bounds => Physics.WorldBounds(transform, (sharedMesh ?? GetComponent<MeshFilter>()?.sharedMesh)?.bounds ?? default);
-    }
-
-    public static class Physics
-    {
-        public const int DefaultRaycastLayers = -5;
-
-        /// <summary>Nearest hit among enabled colliders on active objects in the layer mask.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            hitInfo = default;
-            RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask);
-            if (hits.Length == 0) return false;
-            hitInfo = hits[0];
-            return true;
-        }
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-            => Object.FindObjectsOfType<Collider>()
-                .Where(c => c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0)
-                .Select(c => c.Raycast(ray, out RaycastHit h, maxDistance) ? h : (RaycastHit?)null)
-                .Where(h => h.HasValue).Select(h => h.Value).OrderBy(h => h.distance).ToArray();
-
-        internal static Bounds WorldBounds(Transform t, Bounds local)
-        {
-            var b = new Bounds(t.TransformPoint(local.center), Vector3.zero);
-            for (int i = 0; i < 8; i++)
-                b.Encapsulate(t.TransformPoint(local.center + Vector3.Scale(local.extents,
-                    new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1))));
-            return b;
-        }
-    }
+    public class MeshCollider : Collider { }
 }

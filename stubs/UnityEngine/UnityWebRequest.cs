@@ -14,16 +14,14 @@ namespace UnityEngine.Networking
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         readonly Dictionary<string, string> headers = new Dictionary<string, string>();
+        readonly string url, method;
+        long responseCode;
 
-        public string url { get; set; }
-        public string method { get; set; }
-        public UploadHandler uploadHandler { get; set; }
-        public DownloadHandler downloadHandler { get; set; }
-        public long responseCode { get; private set; }
+        public UploadHandlerRaw uploadHandler { get; set; }
+        public DownloadHandlerBuffer downloadHandler { get; set; }
         public string error { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError => responseCode >= 400;
-        public bool isDone { get; private set; }
 
         public UnityWebRequest(string url, string method)
         {
@@ -35,7 +33,7 @@ namespace UnityEngine.Networking
 
         public void SetRequestHeader(string name, string value) => headers[name] = value;
 
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        public AsyncOperation SendWebRequest()
         {
             try
             {
@@ -44,17 +42,13 @@ namespace UnityEngine.Networking
                 foreach (var h in headers)
                 {
                     if (h.Key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase))
-                    {
-                        message.Content ??= new ByteArrayContent(new byte[0]);
                         message.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(h.Value);
-                    }
                     else message.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
                 using (HttpResponseMessage response = client.Send(message))
                 {
                     responseCode = (long)response.StatusCode;
-                    byte[] body = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
-                    if (downloadHandler != null) downloadHandler.data = body;
+                    downloadHandler.data = response.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult();
                     if (isHttpError) error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
                 }
             }
@@ -63,35 +57,21 @@ namespace UnityEngine.Networking
                 isNetworkError = true;
                 error = e is TaskCanceledException ? "Request timeout" : (e.InnerException ?? e).Message;
             }
-            isDone = true;
-            return new UnityWebRequestAsyncOperation(this);
+            return new AsyncOperation();
         }
 
         public void Dispose() { }
     }
 
-    public class UnityWebRequestAsyncOperation : AsyncOperation
+    public class UploadHandlerRaw
     {
-        public UnityWebRequest webRequest { get; }
-        internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
-        public override bool isDone => webRequest.isDone;
-    }
-
-    public class UploadHandler
-    {
-        public byte[] data { get; protected set; }
-    }
-
-    public class UploadHandlerRaw : UploadHandler
-    {
+        internal readonly byte[] data;
         public UploadHandlerRaw(byte[] data) { this.data = data; }
     }
 
-    public class DownloadHandler
+    public class DownloadHandlerBuffer
     {
         public byte[] data { get; internal set; }
-        public string text => data == null ? null : Encoding.UTF8.GetString(data);
+        public string text => Encoding.UTF8.GetString(data);
     }
-
-    public class DownloadHandlerBuffer : DownloadHandler { }
 }

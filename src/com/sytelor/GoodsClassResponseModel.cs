@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<GoodsClassItemModel> list;
 
-		public GoodsClassResponseModel() : base()
-		{
-		}
-
 		/// <summary>
 		/// The payload is the tree of top-level categories.
 		/// </summary>

@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<GoodsCommonItemModel> list;
 
-		public GoodsCommonResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<GoodsCommonItemModel>>(jsonText);

@@ -9,10 +9,6 @@ namespace com.sytelor
 	{
 		public List<string> list;
 
-		public GoodsFavoriteResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<string>>(jsonText);

@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<HouseTypeItemModel> list;
 
-		public HouseTypeResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<HouseTypeItemModel>>(jsonText);

@@ -2,8 +2,5 @@ namespace com.sytelor
 {
 	public class ItemModel
 	{
-		public ItemModel()
-		{
-		}
 	}
 }

@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<PanoramaItemModel> list;
 
-		public PanoramaResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<PanoramaItemModel>>(jsonText);

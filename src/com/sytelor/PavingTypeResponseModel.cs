@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<PavingTypeItemModel> list;
 
-		public PavingTypeResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<PavingTypeItemModel>>(jsonText);

@@ -5,8 +5,5 @@ namespace com.sytelor
 	/// </summary>
 	public class RequestModel
 	{
-		public RequestModel()
-		{
-		}
 	}
 }

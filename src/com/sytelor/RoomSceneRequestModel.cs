@@ -6,7 +6,6 @@ namespace com.sytelor
 		public string user_type;
 		public string store_id;
 		public string lang;
-		public string app_identifier;
 
 		public RoomSceneRequestModel(TokenResponseModel token) : base()
 		{
@@ -14,7 +13,6 @@ namespace com.sytelor
 			user_type = token.user_type;
 			store_id = token.store_id;
 			lang = LanguageManager.Instance.CurrentLanguageAbbr;
-			app_identifier = "CiZhuanPeiSeBao";
 		}
 	}
 }

@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<RoomSceneDictItemModel> list;
 
-		public RoomSceneResponseModel() : base()
-		{
-		}
-
 		/// <summary>
 		/// The payload is a bare array of per-house groups.
 		/// </summary>

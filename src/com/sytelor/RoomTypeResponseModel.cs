@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<RoomTypeItemModel> list;
 
-		public RoomTypeResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<RoomTypeItemModel>>(jsonText);

@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<SeamItemModel> list;
 
-		public SeamResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<SeamItemModel>>(jsonText);

@@ -13,17 +13,11 @@ namespace com.sytelor
 		private const string GapTex = "_GapTex";
 		private const string MaskTex = "_MaskTex";
 
-		private static float _globalLightIntensity;
 		private static float _globalReflection;
 
 		public static float GlobalLightIntensity
 		{
-			get { return _globalLightIntensity; }
-			set
-			{
-				_globalLightIntensity = value;
-				Shader.SetGlobalFloat("_GlobalLightIntensity", value);
-			}
+			set { Shader.SetGlobalFloat("_GlobalLightIntensity", value); }
 		}
 
 		public static float GlobalReflection

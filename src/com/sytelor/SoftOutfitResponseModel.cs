@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<SoftOutfitItemModel> list;
 
-		public SoftOutfitResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<SoftOutfitItemModel>>(jsonText);

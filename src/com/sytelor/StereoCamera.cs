@@ -10,8 +10,6 @@ namespace com.sytelor
 	{
 		private const float EyeSeparation = 0.064f;
 
-		public bool IsVR;
-		public bool IsSplitScreen;
 		private Camera _rightEye;
 		private Rect _rect;
 		private bool _isRectKept;
@@ -28,10 +26,9 @@ namespace com.sytelor
 				_rect = cam.rect;
 				_isRectKept = true;
 			}
-			IsVR = isEnabled;
-			IsSplitScreen = isEnabled && splitScreen;
-			cam.rect = IsSplitScreen ? new Rect(0, 0, 0.5f, 1) : _rect;
-			if (IsSplitScreen && null == _rightEye)
+			bool isSplitScreen = isEnabled && splitScreen;
+			cam.rect = isSplitScreen ? new Rect(0, 0, 0.5f, 1) : _rect;
+			if (isSplitScreen && null == _rightEye)
 			{
 				var go = new GameObject("Right Eye");
 				go.transform.SetParent(transform);
@@ -46,7 +43,7 @@ namespace com.sytelor
 			}
 			if (null != _rightEye)
 			{
-				_rightEye.gameObject.SetActive(IsSplitScreen);
+				_rightEye.gameObject.SetActive(isSplitScreen);
 			}
 		}
 	}

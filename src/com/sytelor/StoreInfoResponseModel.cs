@@ -7,9 +7,5 @@ namespace com.sytelor
 	{
 		public string address;
 		public string contact;
-
-		public StoreInfoResponseModel() : base()
-		{
-		}
 	}
 }

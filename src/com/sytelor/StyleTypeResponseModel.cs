@@ -6,10 +6,6 @@ namespace com.sytelor
 	{
 		public List<StyleTypeItemModel> list;
 
-		public StyleTypeResponseModel() : base()
-		{
-		}
-
 		public void JsonToObject(string jsonText)
 		{
 			list = LitJson.JsonMapper.ToObject<List<StyleTypeItemModel>>(jsonText);

@@ -8,11 +8,8 @@ namespace com.sytelor
 	/// </summary>
 	public static class TTSManager
 	{
-		public static bool IsSpeaking { get; private set; }
-
 		public static void Silence()
 		{
-			IsSpeaking = false;
 			Debug.Log("TTS silenced");
 		}
 	}

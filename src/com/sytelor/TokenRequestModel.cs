@@ -8,14 +8,12 @@ namespace com.sytelor
 		public string account;
 		public string password;
 		public string device;
-		public string app_identifier;
 
 		public TokenRequestModel(string account, string password) : base()
 		{
 			this.account = account;
 			this.password = CryptographyUtility.EncryptMD5(password);
 			device = SystemInfoUtility.DeviceType;
-			app_identifier = "CiZhuanPeiSeBao";
 		}
 	}
 }

@@ -1,20 +1,16 @@
-using System;
 using System.Collections.Generic;
 using Vectorform.Hysight;
 
 namespace com.sytelor
 {
 	/// <summary>
-	/// Keeps the room's changes as undo and redo stacks; each change of state is announced through
-	/// the events and shown on FunctionPanel's undo button.
+	/// Keeps the room's changes as undo and redo stacks; whether an undo is possible is shown on
+	/// FunctionPanel's undo button.
 	/// </summary>
-	public class UndoCommandManager : Singleton<UndoCommandManager>, IUndoCommandManager
+	public class UndoCommandManager : Singleton<UndoCommandManager>
 	{
 		private readonly Stack<IUndoCommand> _undoStack = new Stack<IUndoCommand>();
 		private readonly Stack<IUndoCommand> _redoStack = new Stack<IUndoCommand>();
-
-		public event Action<bool> onUndoStateChanged;
-		public event Action<bool> onRedoStateChanged;
 
 		public void RecordCommand(IUndoCommand command)
 		{
@@ -44,18 +40,9 @@ namespace com.sytelor
 
 		private void _Notify()
 		{
-			bool canUndo = _undoStack.Count > 0;
-			if (null != onUndoStateChanged)
-			{
-				onUndoStateChanged(canUndo);
-			}
-			if (null != onRedoStateChanged)
-			{
-				onRedoStateChanged(_redoStack.Count > 0);
-			}
 			if (null != FunctionPanel._Instance)
 			{
-				FunctionPanel._Instance.AwakenUndo(canUndo);
+				FunctionPanel._Instance.AwakenUndo(_undoStack.Count > 0);
 			}
 		}
 	}
