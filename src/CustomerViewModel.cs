@@ -3,8 +3,8 @@ using UnityEngine;
 using com.sytelor;
 
 /// <summary>
-/// The store's customers (guests), newest first; a tap on one calls them. Guests added in the add-guest view
-/// join the list through AddGuest.
+/// The store's customers (guests) in the server's order; a tap on one calls them. Guests added in the
+/// add-guest view join the top of the list through AddGuest.
 /// </summary>
 public class CustomerViewModel : MonoBehaviour
 {
