@@ -1,4 +1,5 @@
-// The host's command line: builds the first scene, runs frames and takes the user's commands from stdin.
+// The host's command line: builds the first scene, sets the device a start argument names, runs frames and takes the
+// user's commands from stdin.
 using System;
 using System.Globalization;
 using System.IO;
@@ -9,9 +10,10 @@ static class Program
 {
     const int FramesAfterCommand = 15;
 
-    static void Main()
+    static void Main(string[] args)
     {
         Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+        if (args.Length > 0) SetDevice(args[0]);
         ShowroomScene.Build();
         ShowroomScene.RunFrames(FramesAfterCommand);
 
@@ -28,15 +30,38 @@ static class Program
             if (command == "show") Show();
             else if (command == "wait" && float.TryParse(path, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
                 ShowroomScene.RunFrames((int)Math.Ceiling(seconds / ShowroomScene.FrameTime - 0.001f));
-            else if ((command == "click" || command == "type") && target == null)
+            else if ((command == "click" || command == "type" || command == "drag" || command == "slide") && target == null)
                 Console.WriteLine("No object at " + path);
             else if (command == "click") ShowroomScene.Tap(target);
             else if (command == "type" && target.GetComponent<UIInput>() != null)
                 target.GetComponent<UIInput>().value = words.Length > 2 ? words[2] : "";
             else if (command == "type") Console.WriteLine(path + " is no input");
-            else Console.WriteLine("Commands: show | click PATH | type PATH TEXT | wait SECONDS | quit");
+            else if (command == "drag" && words.Length > 2 && words[2].Split(' ') is string[] d && d.Length == 2
+                && float.TryParse(d[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float dx)
+                && float.TryParse(d[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float dy))
+                ShowroomScene.Drag(target, new Vector2(dx, dy));
+            else if (command == "slide" && target.GetComponent<UISlider>() != null && words.Length > 2
+                && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+                target.GetComponent<UISlider>().value = value;
+            else Console.WriteLine("Commands: show | click PATH | type PATH TEXT | drag PATH DX DY | slide PATH VALUE | wait SECONDS | quit");
             ShowroomScene.RunFrames(FramesAfterCommand);
         }
+    }
+
+    /// <summary>
+    /// What Unity's player would report on that device: "android" (a phone with a gyroscope) or "windows".
+    /// </summary>
+    static void SetDevice(string device)
+    {
+        if (device == "android")
+        {
+            Application.platform = RuntimePlatform.Android;
+            Application.isMobilePlatform = true;
+            SystemInfo.supportsGyroscope = true;
+            SystemInfo.deviceModel = "HUAWEI ELE-AL00";
+        }
+        else if (device == "windows") Application.platform = RuntimePlatform.WindowsPlayer;
+        else Console.WriteLine("Devices: android | windows");
     }
 
     /// <summary>

@@ -10,8 +10,8 @@ public class CustomerTests
         app.Wait(1f);
         app.Click("HomeView/_myClient");
         app.Click("CustomerView/_add");
-        app.Get<UILabel>("AddGuestView/_name").text = name;
-        app.Get<UILabel>("AddGuestView/_phoneNum").text = mobile;
+        app.Type("AddGuestView/_name", name);
+        app.Type("AddGuestView/_phoneNum", mobile);
     }
 
     [Fact]

@@ -69,9 +69,7 @@ public class RoomTests
 
     static void Drag(TestApp app, GameObject go, Vector2 delta)
     {
-        UICamera.Notify(go, "OnPress", true);
-        UICamera.Notify(go, "OnDrag", delta);
-        UICamera.Notify(go, "OnPress", false);
+        ShowroomScene.Drag(go, delta);
         app.Frames();
     }
 

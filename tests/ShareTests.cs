@@ -46,7 +46,9 @@ public class ShareTests
             Assert.True(app.IsShown("ShareView/_ShareWay"));
             Assert.False(app.Get<BoxCollider>("ShareView/_Share").enabled);
             app.Click("ShareView/_ShareToAlbum");
-            Assert.Single(Directory.GetFiles(ShareManager.AlbumDirectory, "*.jpg"));
+            Texture2D capture = new Texture2D(2, 2);
+            capture.LoadImage(File.ReadAllBytes(Assert.Single(Directory.GetFiles(ShareManager.AlbumDirectory, "*.jpg"))));
+            Assert.Equal(new[] { 1728, 486 }, new[] { capture.width, capture.height });
             Assert.True(app.IsShown("ShareView/_TopGroup"));
             Assert.True(app.Get<BoxCollider>("ShareView/_Share").enabled);
 

@@ -11,6 +11,7 @@ using System.Text.Encodings.Web;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
+using QRCoder;
 
 namespace Server
 {
@@ -97,6 +98,13 @@ namespace Server
             _store = JsonNode.Parse(File.ReadAllText(Path.Combine(dataFolder, "store.json"))).AsObject();
             _files = Path.Combine(dataFolder, "files");
             BaseUrl = "http://127.0.0.1:" + port;
+            foreach (JsonNode account in _store["stores"].AsArray().SelectMany(store => store["accounts"].AsArray()))
+            {
+                foreach (JsonNode panorama in account["panorama"].AsArray())
+                {
+                    _QRCode(panorama);
+                }
+            }
             HttpListener listener = _listener = new HttpListener();
             listener.Prefixes.Add(BaseUrl + "/");
             listener.Start();
@@ -428,8 +436,8 @@ namespace Server
             if ("panorama" == op.Coll)
             {
                 item["create_time"] = now;
-                item["qrcode_url"] = "files/qrcode.png";
                 item["panorama_url"] = "files/pano" + id + ".html";
+                _QRCode(item);
                 StringBuilder page = new StringBuilder("<html><body><h1>" + WebUtility.HtmlEncode(_Text(item, "name")) + "</h1>");
                 foreach (KeyValuePair<string, byte[]> face in faces)
                 {
@@ -441,6 +449,17 @@ namespace Server
                 _uploads["pano" + id + ".html"] = Encoding.UTF8.GetBytes(page.Append("</body></html>").ToString());
             }
             return item.DeepClone();
+        }
+
+        /// <summary>The panorama's QR code, made from its page's URL and served from files/.</summary>
+        void _QRCode(JsonNode item)
+        {
+            string name = "pano" + _Text(item, "id") + "_qrcode.png";
+            using (QRCodeData code = QRCodeGenerator.GenerateQrCode(BaseUrl + "/" + _Text(item, "panorama_url"), QRCodeGenerator.ECCLevel.M))
+            {
+                _uploads[name] = new PngByteQRCode(code).GetGraphic(10);
+            }
+            item["qrcode_url"] = "files/" + name;
         }
 
         #endregion

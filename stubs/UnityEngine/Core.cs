@@ -131,7 +131,7 @@ namespace UnityEngine
             RuntimePlatform.LinuxPlayer => OperatingSystemFamily.Linux,
             _ => OperatingSystemFamily.Other
         };
-        public static string deviceModel { get; } = "PC";
+        public static string deviceModel { get; set; } = "PC";
         public static bool supportsGyroscope { get; set; }
     }
 
