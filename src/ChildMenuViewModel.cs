@@ -13,6 +13,8 @@ public class ChildMenuViewModel : MonoBehaviour
     [SerializeField]
     SwitchBgVsTextColorBtn _ProjectCases;
     [SerializeField]
+    SwitchBgVsTextColorBtn _Qualifications;
+    [SerializeField]
     SwitchBgVsTextColorBtn _Dealers;
     [SerializeField]
     SwitchBgVsTextColorBtn _Video;
@@ -45,6 +47,7 @@ public class ChildMenuViewModel : MonoBehaviour
         _Company._clickEvent += OnCampany;
         _Certificate._clickEvent += OnCertificate;
         _ProjectCases._clickEvent += OnProjectCases;
+        _Qualifications._clickEvent += OnQualifications;
         _Dealers._clickEvent += OnDealers;
         _Video._clickEvent += OnVideo;
         _Contact._clickEvent += OnContact;
@@ -130,6 +133,11 @@ public class ChildMenuViewModel : MonoBehaviour
     void OnProjectCases()
     {
         OnSelect(ViewName.ProjectCasesView);
+    }
+
+    void OnQualifications()
+    {
+        OnSelect(ViewName.QualificationsView);
     }
 
     void OnDealers()

@@ -10,6 +10,8 @@ public class HomeViewModel : MonoBehaviour
     [SerializeField]
     private MyButton_OnOffIcon _productCenter;
     [SerializeField]
+    private MyButton_OnOffIcon _panoramic;
+    [SerializeField]
     private MyButton_OnOffIcon _interaction;
     [SerializeField]
     private MyButton_OnOffIcon _fullShot;
@@ -77,6 +79,7 @@ public class HomeViewModel : MonoBehaviour
     {
         _intoCompanyContent._SelectAction += OnIntoCompanyContent;
         _productCenter._SelectAction += OnProduct;
+        _panoramic._SelectAction += OnPanoramic;
         _interaction._SelectAction += OnInteraction;
         _fullShot._SelectAction += OnFullShot;
         _myClient._SelectAction += _OnMyClient;
@@ -94,6 +97,12 @@ public class HomeViewModel : MonoBehaviour
     {
         ViewManager.HideView(ViewName.HomeView);
         ViewManager.ShowView(ViewName.ProductContainerView);
+    }
+
+    void OnPanoramic()
+    {
+        ViewManager.HideView(ViewName.HomeView);
+        ViewManager.ShowView(ViewName.PanoramicListView);
     }
 
     void OnInteraction()
@@ -129,7 +138,7 @@ public class HomeViewModel : MonoBehaviour
 
     /// <summary>
     /// Trial accounts hide full shot and my client. Any other answer, including a failed token
-    /// request, shows all six buttons.
+    /// request, shows all seven buttons.
     /// </summary>
     void _InitBtnPos()
     {
@@ -169,7 +178,7 @@ public class HomeViewModel : MonoBehaviour
 
     /// <summary>
     /// Buttons pop in one after another. Each scale tween lasts 0.2 s and starts 0.2 s after the
-    /// previous one, e.g. with six buttons the last starts at 1.0 s and ends at 1.2 s.
+    /// previous one, e.g. with seven buttons the last starts at 1.2 s and ends at 1.4 s.
     /// </summary>
     void _EnableBtn(bool isTryout)
     {
@@ -182,6 +191,7 @@ public class HomeViewModel : MonoBehaviour
             _myClient._gameObj.SetActive(false);
             _btnTweenList.Add(_intoCompanyContent.GetComponent<TweenScale>());
             _btnTweenList.Add(_productCenter.GetComponent<TweenScale>());
+            _btnTweenList.Add(_panoramic.GetComponent<TweenScale>());
             _btnTweenList.Add(_interaction.GetComponent<TweenScale>());
             _btnTweenList.Add(_more.GetComponent<TweenScale>());
         }
@@ -191,6 +201,7 @@ public class HomeViewModel : MonoBehaviour
             _myClient._gameObj.SetActive(true);
             _btnTweenList.Add(_intoCompanyContent.GetComponent<TweenScale>());
             _btnTweenList.Add(_productCenter.GetComponent<TweenScale>());
+            _btnTweenList.Add(_panoramic.GetComponent<TweenScale>());
             _btnTweenList.Add(_interaction.GetComponent<TweenScale>());
             _btnTweenList.Add(_fullShot.GetComponent<TweenScale>());
             _btnTweenList.Add(_myClient.GetComponent<TweenScale>());

@@ -24,12 +24,12 @@ public class PictureZoomView : MonoBehaviour
     }
 
     /// <summary>
-    /// Zooms from the thumbnail at t; onZoomed runs when the picture fills the view, onZoomBack when a later
-    /// ZoomBack ends.
+    /// Zooms from the thumbnail at t, showing texture when one is given; onZoomed runs when the picture fills
+    /// the view, onZoomBack when a later ZoomBack ends.
     /// </summary>
-    public void OnImageZoom(UITexture uiTexture, Transform t, Action onZoomed, Action onZoomBack)
+    public void OnImageZoom(UITexture uiTexture, Transform t, Action onZoomed, Action onZoomBack, Texture texture = null)
     {
-        _image.mainTexture = uiTexture.mainTexture;
+        _image.mainTexture = texture != null ? texture : uiTexture.mainTexture;
         _image.width = uiTexture.width;
         _image.height = uiTexture.height;
         _onZoomBack = onZoomBack;

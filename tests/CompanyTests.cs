@@ -59,17 +59,12 @@ public class CompanyTests
     [Theory]
     [InlineData("_Certificate", "CertificateView/_cateList", "Quality award", "Green product")]
     [InlineData("_ProjectCases", "ProjectCasesView/_projectCasesList", "City hotel lobby", "Riverside villa")]
-    [InlineData(null, "QualificationsView/_panoramicList", "ISO 9001", "Export licence")]
+    [InlineData("_Qualifications", "QualificationsView/_panoramicList", "ISO 9001", "Export licence")]
     public void ResourcePictureZoomsIntoTheBigListAndBackMarksTheShownItem(string tab, string list, string first, string second)
     {
         using (TestApp app = new TestApp())
         {
             OpenCompany(app, tab);
-            if (tab == null)
-            {
-                ViewManager.ShowView(ViewName.QualificationsView);
-                app.Frames();
-            }
             Assert.Equal(first, app.Text(list + "/Item0/_name"));
             Assert.Equal(second, app.Text(list + "/Item1/_name"));
 
@@ -93,6 +88,7 @@ public class CompanyTests
     [InlineData("_Certificate", "CertificateView/_cateList", "荣誉证书没有数据！")]
     [InlineData("_ProjectCases", "ProjectCasesView/_projectCasesList", "工程案例没有数据！")]
     [InlineData("_Video", "VideoView/_videoList", "视频资源没有数据！")]
+    [InlineData("_Dealers", "DealerView/_dealerList", "经销商没有数据！")]
     public void ResourceListWithoutDataShowsTheToast(string tab, string list, string toast)
     {
         using (TestApp app = new TestApp())
@@ -106,6 +102,29 @@ public class CompanyTests
             Assert.Null(ShowroomScene.Find(list + "/Item0"));
             app.Wait(2f);
             Assert.False(app.IsShown("Toast"));
+        }
+    }
+
+    [Fact]
+    public void DealersListTheAgenciesByAreaAndATapZoomsInTheirPictureAndTheNextZoomsBack()
+    {
+        using (TestApp app = new TestApp())
+        {
+            OpenCompany(app, "_Dealers");
+            const string item = "DealerView/_dealerList/Item";
+            Assert.Equal("Guangdong Guangzhou east", app.Text(item + "1/_area") + " " + app.Text(item + "1/_name"));
+            Assert.Equal("Jiangsu Nanjing centre 13800000013 5 Bell Street, Nanjing", app.Text(item + "2/_area") + " " + app.Text(item + "2/_name")
+                + " " + app.Text(item + "2/_mobile") + " " + app.Text(item + "2/_address"));
+            // Thumbnails are 4 x 4, the agencies' pictures 8 x 8.
+            Assert.Equal(4, app.Get<UITexture>(item + "2/_image").mainTexture.width);
+
+            app.Click(item + "2");
+            app.Wait(1f);
+            Assert.True(app.IsShown("PictureZoomView"));
+            Assert.Equal(8, app.Get<UITexture>("PictureZoomView/_image").mainTexture.width);
+            app.Click("PictureZoomView");
+            app.Wait(1f);
+            Assert.False(app.IsShown("PictureZoomView"));
         }
     }
 
@@ -147,9 +166,8 @@ public class CompanyTests
         using (TestApp app = new TestApp())
         {
             app.Login();
-            ViewManager.HideView(ViewName.HomeView);
-            ViewManager.ShowView(ViewName.PanoramicListView);
-            app.Frames();
+            app.Click("HomeView/_panoramic");
+            Assert.False(app.IsShown("HomeView"));
             Assert.Equal("Showroom hall", app.Text("PanoramicListView/_panoramicList/Item0/_panoramicName"));
             Assert.Equal("Factory", app.Text("PanoramicListView/_panoramicList/Item1/_panoramicName"));
             app.Click("PanoramicListView/_panoramicList/Item1");

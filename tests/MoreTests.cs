@@ -33,8 +33,9 @@ public class MoreTests
             Assert.True(app.IsShown("AboutView"));
             Assert.False(app.IsShown("MoreView"));
 
-            // The blank placeholder of the about view has no back button.
-            ViewManager.ShowView(ViewName.MoreView);
+            app.Click("AboutView/_Back");
+            Assert.True(app.IsShown("MoreView"));
+            Assert.Null(ShowroomScene.Find("AboutView"));
             app.Click("MoreView/_Quit");
             app.Click("Confirm/_confirm");
             Assert.True(app.IsShown("LoginView"));

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The room view's product catalogue (jobs 12 and 13).
+/// The room view's product catalogue (jobs 12 and 13) and the product center (job 2).
 /// </summary>
 public class ProductTests
 {
@@ -13,10 +13,15 @@ public class ProductTests
     /// <summary>
     /// The names the product list shows, in order.
     /// </summary>
-    internal static List<string> Products(TestApp app)
+    internal static List<string> Products(TestApp app, string list = List)
     {
-        return app.Find(List).GetComponentsInChildren<Product>().Where(p => p.name.StartsWith("Item"))
-            .OrderBy(p => p.transform.GetSiblingIndex()).Select(p => p.transform.Find("_name").GetComponent<UILabel>().text).ToList();
+        return Rows<Product>(app, list, "_name");
+    }
+
+    static List<string> Rows<T>(TestApp app, string list, string label) where T : Component
+    {
+        return app.Find(list).GetComponentsInChildren<T>().Where(p => p.name.StartsWith("Item"))
+            .OrderBy(p => p.transform.GetSiblingIndex()).Select(p => p.transform.Find(label).GetComponent<UILabel>().text).ToList();
     }
 
     const string Series = "InteractionView/ProductSeriesPanel/_seriesParent";
@@ -59,6 +64,34 @@ public class ProductTests
             app.Click("InteractionView/ProductPanel/_backSeries");
             Assert.Equal(new[] { "Oak plank" }, Products(app));
             Assert.True(app.IsShown("InteractionView/ProductPanel/_mOpenSeries"));
+        }
+    }
+
+    [Fact]
+    public void ProductCenterListsTheClassesTheChosenOnesChildrenAndProductsAndBackReturnsHome()
+    {
+        using (TestApp app = new TestApp())
+        {
+            app.Login();
+            app.Click("HomeView/_productCenter");
+            const string view = "ProductContainerView/";
+            Assert.Equal(new[] { "Floor tiles", "Wall tiles" }, Rows<ProductSeries>(app, view + "_seriesList", "_Name"));
+            Assert.Equal(new[] { "Marble look", "Wood look" }, Rows<ProductSeries>(app, view + "_childSeriesList", "_Name"));
+            Assert.Equal(new[] { "Carrara white", "Grey stone", "Oak plank" }, Products(app, view + "_productList"));
+
+            app.Click(view + "_childSeriesList/Item0");
+            Assert.Equal(new[] { "Carrara white", "Grey stone" }, Products(app, view + "_productList"));
+            Assert.Equal((Color)Manager.SelectColor, app.Get<UILabel>(view + "_childSeriesList/Item0/_Name").color);
+            app.Click(view + "_seriesList/Item1");
+            Assert.Equal(new[] { "Ceramic" }, Rows<ProductSeries>(app, view + "_childSeriesList", "_Name"));
+            Assert.NotEqual((Color)Manager.SelectColor, app.Get<UILabel>(view + "_childSeriesList/Item0/_Name").color);
+            Assert.Equal(new[] { "Gold waistline", "Gold waistline edge" }, Products(app, view + "_productList"));
+            Assert.Equal((Color)Manager.ZG_41BEA0, app.Get<UISprite>(view + "_seriesList/Item1/_select").color);
+            Assert.Equal((Color)Manager.ZG_015847, app.Get<UISprite>(view + "_seriesList/Item0/_select").color);
+
+            app.Click(view + "_Back");
+            Assert.True(app.IsShown("HomeView"));
+            Assert.Null(ShowroomScene.Find("ProductContainerView"));
         }
     }
 

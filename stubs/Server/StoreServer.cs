@@ -46,6 +46,7 @@ namespace Server
             ["token"] = O("token", null, need: "account,password"),
             ["analysis_login"] = O("record", "records"),
             ["analysis_scene"] = O("record", "records", need: "room_scene_id"),
+            ["company_agency"] = O("list", "company_agency", by: "area", into: "area_list"),
             ["company_info"] = O("one", "company_info"),
             ["company_panorama"] = O("list", "company_panorama"),
             ["company_resource"] = O("list", "company_resource", by: "category_id", into: "resource_list"),

@@ -76,6 +76,11 @@ namespace com.sytelor
 
 		#region company and store
 
+		public static void GetCompanyAgency(Action<KeyValuePair<bool, CompanyAgencyResponseModel>> callback, bool isRefresh = false)
+		{
+			_RequestWithToken(token => new CompanyAgencyRequestModel(token), "company_agency", callback, isRefresh);
+		}
+
 		public static void GetCompanyInfo(Action<KeyValuePair<bool, CompanyInfoResponseModel>> callback, bool isRefresh = false)
 		{
 			_RequestWithToken(token => new CompanyInfoRequestModel(token), "company_info", callback, isRefresh);
