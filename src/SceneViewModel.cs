@@ -78,7 +78,14 @@ public class SceneViewModel : MonoBehaviour
     {
         PictureInfo info = g.GetComponent<PictureInfo>();
         info.SetBorderColor();
-        RoomSceneItemModel model = _rooms[info.Index];
+        OpenRoom(_rooms[info.Index]);
+    }
+
+    /// <summary>
+    /// Downloads the room scene when needed, then opens it in the room view.
+    /// </summary>
+    public void OpenRoom(RoomSceneItemModel model)
+    {
         if (model.IsDownloaded())
         {
             _OpenRoom(model);

@@ -67,7 +67,7 @@ public class RoomTests
         return app.Get<BoxCollider>(View + "_undoBtn").enabled;
     }
 
-    static void Drag(TestApp app, GameObject go, Vector2 delta)
+    internal static void Drag(TestApp app, GameObject go, Vector2 delta)
     {
         UICamera.Notify(go, "OnPress", true);
         UICamera.Notify(go, "OnDrag", delta);
