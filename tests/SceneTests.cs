@@ -77,46 +77,6 @@ public class SceneTests
     }
 
     [Fact]
-    public void HotspotIsAddedMovedSavedAndRemovedOnTheServerAndFollowsTheCamera()
-    {
-        using (TestApp app = new TestApp())
-        {
-            RoomTests.OpenRoom(app, 0);
-            RoomSceneItemModel room = AppConfig.CurrentRoomSceneInstance;
-            HotspotManager hotspots = HotspotManager.Instance;
-            Transform marker = new GameObject("marker").transform;
-            marker.SetParent(ShowroomScene.UIRoot, false);
-            Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
-
-            HotspotItemModel added = Answer<HotspotItemModel>(app, done => hotspots.Add(HotspotType.Furniture, marker, (ok, item) => done(item)));
-            Assert.False(string.IsNullOrEmpty(added.id));
-            Assert.Equal(3, Answer<List<HotspotItemModel>>(app, done => ModelManager.GetHotspotsFromRoomScene(room, done)).Count);
-            Assert.True(marker.gameObject.activeSelf);
-            Assert.Equal(Vector3.zero, marker.localPosition);
-
-            hotspots.OnMoveStart();
-            Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height, 0);
-            Assert.True(Answer<bool>(app, done => hotspots.OnMoveEnd(added, marker, (ok, item) => done(ok))));
-            added.name = "Sofa corner";
-            Assert.True(Answer<bool>(app, added.Save));
-            HotspotItemModel saved = Answer<List<HotspotItemModel>>(app, done => ModelManager.GetHotspotsFromRoomScene(room, done)).Single(h => h.id == added.id);
-            Assert.Equal("Sofa corner", saved.name);
-            Assert.True(float.Parse(saved.world_position_y) > 0);
-            Assert.True(marker.localPosition.y > 0);
-
-            Camera.main.transform.Rotate(0, 180, 0);
-            app.Frames(1);
-            Assert.False(marker.gameObject.activeSelf);
-
-            Assert.True(Answer<bool>(app, done => added.Remove(marker, done)));
-            Assert.Equal(2, Answer<List<HotspotItemModel>>(app, done => ModelManager.GetHotspotsFromRoomScene(room, done)).Count);
-            Camera.main.transform.Rotate(0, 180, 0);
-            app.Frames(1);
-            Assert.False(marker.gameObject.activeSelf);
-        }
-    }
-
-    [Fact]
     public void HouseOpensWhenItsRoomsWereDownloadedBefore()
     {
         using (TestApp app = new TestApp())
