@@ -35,6 +35,12 @@ public class SceneViewModel : MonoBehaviour
         Instance = null;
     }
 
+    // 关闭房间回到列表时，房间显示新的截图
+    void OnEnable()
+    {
+        _roomList.SetItemInfo(_rooms.Count, _SetRoom, _OnClickRoom, null, false);
+    }
+
     void Start()
     {
         UIEventListener.Get(_back).onClick += _OnBack;
@@ -107,17 +113,23 @@ public class SceneViewModel : MonoBehaviour
     private void _OpenRoom(RoomSceneItemModel model)
     {
         PopupsManager.ShowLoading();
-        model.Open(go =>
+        model.Open(_OnRoomOpened);
+    }
+
+    /// <summary>
+    /// A room opened from the list or from a house's hotspot map shows in InteractionView alone.
+    /// </summary>
+    private void _OnRoomOpened(GameObject go)
+    {
+        if (go == null)
         {
-            if (go == null)
-            {
-                _ShowFailed();
-                return;
-            }
-            PopupsManager.Close();
-            ViewManager.ShowView(ViewName.InteractionView);
-            ViewManager.HideView(ViewName.SceneView);
-        });
+            _ShowFailed();
+            return;
+        }
+        PopupsManager.Close();
+        ViewManager.ShowView(ViewName.InteractionView);
+        ViewManager.HideView(ViewName.SceneView);
+        ViewManager.HideView(ViewName.SceneHotSpotView);
     }
 
     private void _OnClickHouse(GameObject g)
@@ -167,6 +179,15 @@ public class SceneViewModel : MonoBehaviour
             }
             go.SetActive(false);
             _HotSpotImageObject = go;
+            // 点击户型图上的房间，打开该房间
+            foreach (Transform room in go.transform)
+            {
+                UIEventListener.Get(room.gameObject).onClick += g =>
+                {
+                    PopupsManager.ShowLoading();
+                    model.OpenRoomScene(g.name, _OnRoomOpened);
+                };
+            }
             if (hotSpotView != null && hotSpotView.SwitchHotSpotImageAction != null)
             {
                 hotSpotView.SwitchHotSpotImageAction();

@@ -46,11 +46,27 @@ public class SceneTests
             Assert.Equal(0, AppConfig.RoomRoot.childCount);
             Assert.True(File.Exists(AppConfig.ClientRoomSceneDataDirectory + "2.jpg"));
             Assert.Equal(Screen.width, Answer<Texture2D>(app, room.GetThumbnail).width);
+            Assert.Equal(Screen.width, app.Get<UITexture>("SceneView/_roomList/Item1/_image").mainTexture.width);
         }
     }
 
     [Fact]
-    public void HouseSceneDownloadsItsRoomsAndGrowsIntoItsHotspotMap()
+    public void RoomWhoseDownloadFailsClosesLoadingAndShowsTheToast()
+    {
+        using (TestApp app = new TestApp())
+        {
+            app.Login();
+            app.Click("HomeView/_interaction");
+            app.Server.Stop();
+            app.Click("SceneView/_roomList/Item1");
+            Assert.False(app.IsShown("Loading"));
+            Assert.Equal("场景加载失败！", app.Text("Toast/_text"));
+            Assert.False(app.IsShown("InteractionView"));
+        }
+    }
+
+    [Fact]
+    public void HouseSceneDownloadsItsRoomsAndGrowsIntoItsHotspotMapWhoseRoomsOpen()
     {
         using (TestApp app = new TestApp())
         {
@@ -70,8 +86,10 @@ public class SceneTests
             Assert.False(app.IsShown("SceneHotSpotView/_mainTexture"));
             Assert.True(Answer<bool>(app, house.IsDownloaded));
 
-            GameObject opened = Answer<GameObject>(app, done => house.OpenRoomScene("keting01", done));
-            Assert.Same(opened.transform, AppConfig.RoomRoot.GetChild(0));
+            app.Click("SceneHotSpotView/_hotSpotObjParent/house1(Clone)/keting01");
+            Assert.True(app.IsShown("InteractionView"));
+            Assert.False(app.IsShown("SceneHotSpotView") || app.IsShown("SceneView"));
+            Assert.Equal("keting01", AppConfig.RoomSceneMeshRoot.name);
             Assert.Equal("Living room", AppConfig.CurrentRoomSceneInstance.name);
         }
     }

@@ -455,16 +455,16 @@ namespace com.sytelor
                     (progress) =>
                     {
                         _downloadProgress = progress;
+                        // Progress is treated as finished above 0.99, since it may never report
+                        // exactly 1; a failure ends it at 0. Either clears the flag before the
+                        // report, so callers can tell a failure.
+                        if (_downloadProgress > 0.99f || _downloadProgress <= 0)
+                        {
+                            _isDownloading = false;
+                        }
                         if (null != onProgress)
                         {
                             onProgress(progress);
-                        }
-                        // Progress is treated as finished above 0.99, since it may never report
-                        // exactly 1; if the download fails without reaching it, the flag stays
-                        // true.
-                        if (_downloadProgress > 0.99f)
-                        {
-                            _isDownloading = false;
                         }
                     }, true);
             }, false);
