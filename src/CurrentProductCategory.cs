@@ -23,7 +23,7 @@ public class CurrentProductCategory : MonoBehaviour
     /// </summary>
     public Action _closeSecondCategoryDel;
 
-    private ProductCategory _firstCategory;
+    private com.sytelor.GoodsClassItemModel _firstCategory;
 
     void Awake()
     {
@@ -45,7 +45,7 @@ public class CurrentProductCategory : MonoBehaviour
 
     public void RecordFirst(ProductCategory category)
     {
-        _firstCategory = category;
+        _firstCategory = category._productSeries;
         _first.text = category._productSeries.stc_name;
         _first.gameObject.SetActive(true);
         _second.gameObject.SetActive(false);
@@ -70,7 +70,7 @@ public class CurrentProductCategory : MonoBehaviour
     {
         _Close(ref _closeSecondCategoryDel);
         _second.gameObject.SetActive(false);
-        ProductSeriesPanel._Instance.InitSeries(_firstCategory._productSeries.stc_children, 2);
+        ProductSeriesPanel._Instance.InitSeries(_firstCategory.stc_children, 2);
     }
 
     private void _Close(ref Action del)

@@ -48,6 +48,9 @@ public class ProductTests
             Assert.Equal(new[] { "Gold waistline", "Gold waistline edge" }, Products(app));
             app.Click("InteractionView/CurrentProductCategory/_first");
             TapCategory(app, "Floor tiles");
+            TapCategory(app, "Marble look");
+            Assert.Equal(new[] { "Polished", "Matt" }, Categories(app));
+            app.Click("InteractionView/CurrentProductCategory/_second");
             Assert.Equal(new[] { "Marble look", "Wood look" }, Categories(app));
             TapCategory(app, "Wood look");
             Assert.Equal(new[] { "Oak plank" }, Products(app));
