@@ -56,6 +56,7 @@ public class InteractionViewModel : MonoBehaviour
     void OnDestroy()
     {
         _Instance = null;
+        Singleton<UndoCommandManager>.Instance.onUndoStateChanged -= _functionPanel.AwakenUndo;
         AppConfig.IsEnableTileOffset = false;
         AppConfig.IsEnableTileRotation = false;
     }
@@ -64,7 +65,7 @@ public class InteractionViewModel : MonoBehaviour
     {
         UIEventListener.Get(_back).onClick += _OnBack;
         UIEventListener.Get(_function).onClick += g => _functionPanel.OpenFunctionPanel();
-        UIEventListener.Get(_esc).onClick += g => _functionPanel.OnEsc();
+        UIEventListener.Get(_esc).onClick += _OnEsc;
         UIEventListener.Get(_setting).onClick += g => _settingPanel.OpenSetting();
         UIEventListener.Get(_tileGap).onClick += g => _tileGapPanel.OpenBrickSetting();
         UIEventListener.Get(_share).onClick += g => _fullShot.Open();
@@ -76,6 +77,7 @@ public class InteractionViewModel : MonoBehaviour
         _rotate._RestAction = _functionPanel.RestRotate;
         _undoBtn._SelectAction = _functionPanel.OnUndo;
         _undoBtn.Disable();
+        Singleton<UndoCommandManager>.Instance.onUndoStateChanged += _functionPanel.AwakenUndo;
     }
 
     /// <summary>
@@ -98,6 +100,14 @@ public class InteractionViewModel : MonoBehaviour
         {
             _fullScreen.IntoFullScreen();
         }
+    }
+
+    // 退出：收起工具面板，并像点其它工具一样取消移动和旋转
+    private void _OnEsc(GameObject g)
+    {
+        _functionPanel.OnEsc();
+        _move.RestSelf();
+        _rotate.RestSelf();
     }
 
     private void _OnFullScreen(GameObject g)

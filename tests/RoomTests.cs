@@ -125,6 +125,8 @@ public class RoomTests
             Assert.Equal(0f, ShaderUtility.GetRotation(Floor));
             Assert.Equal(new Vector2(0, 0.5f), ShaderUtility.GetOffset(Floor));
             app.Click(View + "_esc");
+            Drag(app, Area("DM/DM_1"), new Vector2(Screen.width, 0));
+            Assert.Equal(0f, ShaderUtility.GetRotation(Floor));
 
             TweenPosition rightGroup = app.Get<TweenPosition>(View + "RightGroup/_tweenPos");
             rightGroup.from = new Vector3(500, 0, 0);
@@ -281,14 +283,19 @@ public class RoomTests
             Assert.Null(Floor.GetTexture("_MainTex"));
             Assert.False(CanUndo(app));
 
-            UndoCommandManager undo = Vectorform.Hysight.Singleton<UndoCommandManager>.Instance;
+            IUndoCommandManager undo = Vectorform.Hysight.Singleton<UndoCommandManager>.Instance;
+            bool canRedo = true;
+            undo.onRedoStateChanged += value => canRedo = value;
             undo.Redo();
             undo.Redo();
+            Assert.False(canRedo);
             Assert.Same(grey, Floor.GetTexture("_MainTex"));
             undo.Undo();
+            Assert.True(canRedo);
             TapProduct(app, "Oak plank");
             Tap(app, Area("DM/DM_1"));
             Texture oak = Floor.GetTexture("_MainTex");
+            Assert.False(canRedo);
             undo.Redo();
             Assert.Same(oak, Floor.GetTexture("_MainTex"));
         }

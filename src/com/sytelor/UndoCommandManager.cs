@@ -1,16 +1,20 @@
+using System;
 using System.Collections.Generic;
 using Vectorform.Hysight;
 
 namespace com.sytelor
 {
 	/// <summary>
-	/// Keeps the room's changes as undo and redo stacks; whether an undo is possible is shown on
-	/// FunctionPanel's undo button.
+	/// Keeps the room's changes as undo and redo stacks; each change of state is announced through
+	/// the events, and the undo button listens to onUndoStateChanged.
 	/// </summary>
-	public class UndoCommandManager : Singleton<UndoCommandManager>
+	public class UndoCommandManager : Singleton<UndoCommandManager>, IUndoCommandManager
 	{
 		private readonly Stack<IUndoCommand> _undoStack = new Stack<IUndoCommand>();
 		private readonly Stack<IUndoCommand> _redoStack = new Stack<IUndoCommand>();
+
+		public event Action<bool> onUndoStateChanged;
+		public event Action<bool> onRedoStateChanged;
 
 		public void RecordCommand(IUndoCommand command)
 		{
@@ -40,9 +44,13 @@ namespace com.sytelor
 
 		private void _Notify()
 		{
-			if (null != FunctionPanel._Instance)
+			if (null != onUndoStateChanged)
 			{
-				FunctionPanel._Instance.AwakenUndo(_undoStack.Count > 0);
+				onUndoStateChanged(_undoStack.Count > 0);
+			}
+			if (null != onRedoStateChanged)
+			{
+				onRedoStateChanged(_redoStack.Count > 0);
 			}
 		}
 	}
