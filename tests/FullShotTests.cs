@@ -43,10 +43,14 @@ public class FullShotTests
             Assert.Single(ShareSDKStandIn.Shared);
             Assert.Contains(saved.panorama_url, ShareSDKStandIn.Shared[0]);
 
+            Camera.main.backgroundColor = new Color(1, 0, 0, 1);
             app.Click("InteractionView/_share");
             app.Click(Shot + "_share2D");
             Assert.True(app.IsShown("ShareView"));
-            Assert.Equal(Screen.width, app.Get<UITexture>("ShareView/_SceneImage").mainTexture.width);
+            Texture2D capture = (Texture2D)app.Get<UITexture>("ShareView/_SceneImage").mainTexture;
+            Assert.Equal(Screen.width, capture.width);
+            Assert.Equal(new Color(1, 0, 0, 1), capture.GetPixel(0, Screen.height - 1));
+            Assert.Null(Camera.main.targetTexture);
             Assert.False(AppConfig.RoomRoot.gameObject.activeSelf);
         }
     }

@@ -45,8 +45,11 @@ public class ShareTests
             app.Click("ShareView/_Share");
             Assert.True(app.IsShown("ShareView/_ShareWay"));
             Assert.False(app.Get<BoxCollider>("ShareView/_Share").enabled);
+            Camera.main.backgroundColor = Color.white;
             app.Click("ShareView/_ShareToAlbum");
-            Assert.Single(Directory.GetFiles(ShareManager.AlbumDirectory, "*.jpg"));
+            Texture2D album = new Texture2D(1, 1);
+            album.LoadImage(File.ReadAllBytes(Assert.Single(Directory.GetFiles(ShareManager.AlbumDirectory, "*.jpg"))));
+            Assert.True(album.GetPixel(0, 0).b > 0.98f, "the capture is not of the screen");
             Assert.True(app.IsShown("ShareView/_TopGroup"));
             Assert.True(app.Get<BoxCollider>("ShareView/_Share").enabled);
 

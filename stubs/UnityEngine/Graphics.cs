@@ -1,5 +1,7 @@
-// Stand-in for Unity's textures, shaders, materials, renderers, mesh components and render settings: they hold
-// what is set on them; nothing is drawn. Texture2D keeps its pixels (decoded/encoded with Stb).
+// Stand-in for Unity's textures, render textures, shaders, materials, renderers, mesh components and render
+// settings: they hold what is set on them; nothing is drawn. Texture2D keeps its pixels (decoded/encoded with
+// Stb). As the renderer's stand-in, a camera's Render fills its render texture with the camera's background
+// colour and draws nothing else; the screen reads as the main camera's background colour.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -84,11 +86,30 @@ namespace UnityEngine
 
         public Color GetPixel(int x, int y) => pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
+        /// <summary>Copies the rect of RenderTexture.active (the screen when null) to (destX, destY).</summary>
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            Color32 c = RenderTexture.active != null ? RenderTexture.active.color : Camera.main.backgroundColor;
+            for (int y = Math.Max(0, destY); y < Math.Min(h, destY + (int)source.height); y++)
+                Array.Fill(pixels, c, y * w + Math.Max(0, destX), Math.Max(0, Math.Min(w, destX + (int)source.width) - Math.Max(0, destX)));
+        }
         /// <summary>Pixels are used as set; there is no GPU copy to update.</summary>
         public void Apply() { }
     }
 
     public class Cubemap : Texture { }
+
+    /// <summary>A render target: one colour, what the last Render into it filled it with.</summary>
+    public class RenderTexture : Texture
+    {
+        readonly int w, h;
+        internal Color color;
+        public override int width => w;
+        public override int height => h;
+        public RenderTexture(int width, int height, int depth) { w = width; h = height; }
+        /// <summary>Where ReadPixels reads; null is the screen.</summary>
+        public static RenderTexture active { get; set; }
+    }
 
     public class Shader : Object
     {

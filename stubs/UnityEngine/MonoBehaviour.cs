@@ -1,4 +1,5 @@
-// Stand-in for Unity's MonoBehaviour and what its coroutines yield: Invoke, coroutines, AsyncOperation.
+// Stand-in for Unity's MonoBehaviour and what its coroutines yield: Invoke, coroutines, AsyncOperation,
+// WaitForEndOfFrame.
 using System;
 using System.Collections;
 
@@ -35,4 +36,7 @@ namespace UnityEngine
     /// <summary>Work that is already finished when it is returned (a web request, an unload); a coroutine
     /// yielding it resumes in the next frame.</summary>
     public class AsyncOperation { }
+
+    /// <summary>Waits until the frame is drawn; a coroutine yielding it resumes in the next frame.</summary>
+    public sealed class WaitForEndOfFrame { }
 }

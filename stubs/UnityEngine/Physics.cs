@@ -1,5 +1,6 @@
-// Stand-in for Unity's Camera and colliders: a camera projects over Screen.width x Screen.height (its rect);
-// colliders only hold what is set on them.
+// Stand-in for Unity's Camera and colliders: a camera projects over Screen.width x Screen.height (its rect) and,
+// with no renderer, Render only fills its target texture with its background colour; colliders only hold what
+// is set on them.
 using System.Linq;
 
 namespace UnityEngine
@@ -16,6 +17,8 @@ namespace UnityEngine
         public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         /// <summary>Viewport part of the screen (0..1).</summary>
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
+        public RenderTexture targetTexture { get; set; }
+        public void Render() { if (targetTexture != null) targetTexture.color = backgroundColor; }
         public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
         public float aspect => pixelRect.height > 0 ? pixelRect.width / pixelRect.height : 1f;
 

@@ -1,12 +1,13 @@
 using System;
+using System.Collections;
 using System.IO;
 using UnityEngine;
 
 namespace com.sytelor
 {
 	/// <summary>
-	/// Screen and camera captures. Nothing is drawn in this build, so a capture is a blank image
-	/// of the captured size.
+	/// Screen and camera captures: a camera renders into a render texture that is read back, and
+	/// the screen is read at the end of the frame.
 	/// </summary>
 	public sealed class ScreenshotUtility
 	{
@@ -20,11 +21,18 @@ namespace com.sytelor
 		}
 
 		/// <summary>
-		/// The screen with its UI between two corners given in the UI root's space, saved as a jpg
-		/// under persistentDataPath/Screenshot; gives the file and the image.
+		/// The screen with its UI between two corners given in the UI root's space, read once the
+		/// frame is drawn and saved as a jpg under persistentDataPath/Screenshot; gives the file and
+		/// the image. The screen has only its own pixels, so a big image is of the same size.
 		/// </summary>
 		public static void CaptureScreenWithUICamera(Vector3 topLeft, Vector3 bottomRight, Action<string, Texture> callback, bool isBigImage)
 		{
+			ModelInfo.Instance.StartCoroutine(_CaptureScreen(topLeft, bottomRight, callback));
+		}
+
+		private static IEnumerator _CaptureScreen(Vector3 topLeft, Vector3 bottomRight, Action<string, Texture> callback)
+		{
+			yield return new WaitForEndOfFrame();
 			var rect = new Rect(0, 0, Screen.width, Screen.height);
 			Camera cam = UICamera.currentCamera;
 			if (null != cam)
@@ -37,8 +45,9 @@ namespace com.sytelor
 				float yMax = Mathf.Clamp(Mathf.Max(a.y, b.y), 0, Screen.height);
 				rect = new Rect(xMin, yMin, Mathf.Max(1, xMax - xMin), Mathf.Max(1, yMax - yMin));
 			}
-			int scale = isBigImage ? 2 : 1;
-			var texture = new Texture2D((int) rect.width * scale, (int) rect.height * scale, TextureFormat.RGB24, false);
+			var texture = new Texture2D((int) rect.width, (int) rect.height, TextureFormat.RGB24, false);
+			texture.ReadPixels(rect, 0, 0);
+			texture.Apply();
 			string path = Path.Combine(Application.persistentDataPath, "Screenshot", DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".jpg");
 			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			File.WriteAllBytes(path, texture.EncodeToJPG());
@@ -50,7 +59,19 @@ namespace com.sytelor
 		/// </summary>
 		public static Texture2D CaptureCamera(Camera camera, int width, int height)
 		{
-			return new Texture2D(width, height, TextureFormat.RGB24, false);
+			var renderTexture = new RenderTexture(width, height, 24);
+			RenderTexture target = camera.targetTexture;
+			RenderTexture active = RenderTexture.active;
+			camera.targetTexture = renderTexture;
+			camera.Render();
+			RenderTexture.active = renderTexture;
+			var texture = new Texture2D(width, height, TextureFormat.RGB24, false);
+			texture.ReadPixels(new Rect(0, 0, width, height), 0, 0);
+			texture.Apply();
+			camera.targetTexture = target;
+			RenderTexture.active = active;
+			UnityEngine.Object.Destroy(renderTexture);
+			return texture;
 		}
 	}
 }
