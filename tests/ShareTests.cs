@@ -45,10 +45,12 @@ public class ShareTests
             app.Click("ShareView/_Share");
             Assert.True(app.IsShown("ShareView/_ShareWay"));
             Assert.False(app.Get<BoxCollider>("ShareView/_Share").enabled);
+            Camera.main.backgroundColor = Color.white;
             app.Click("ShareView/_ShareToAlbum");
             Texture2D capture = new Texture2D(2, 2);
             capture.LoadImage(File.ReadAllBytes(Assert.Single(Directory.GetFiles(ShareManager.AlbumDirectory, "*.jpg"))));
             Assert.Equal(new[] { 1728, 486 }, new[] { capture.width, capture.height });
+            Assert.True(capture.GetPixel(0, 0).b > 0.98f, "the capture is not of the screen");
             Assert.True(app.IsShown("ShareView/_TopGroup"));
             Assert.True(app.Get<BoxCollider>("ShareView/_Share").enabled);
 
@@ -57,6 +59,12 @@ public class ShareTests
             Assert.Equal(2, ShareSDKStandIn.Shared.Count);
             Assert.StartsWith("WeChatFriend|" + Application.persistentDataPath, ShareSDKStandIn.Shared[0]);
             Assert.True(File.Exists(ShareSDKStandIn.Shared[1].Split('|')[1]));
+            // A big image with the details runs down to _Bottom at twice the size.
+            app.Click("ShareView/_IsBigImage");
+            app.Click("ShareView/_IsDetailedInfo");
+            app.Click("ShareView/_ShareToQQ");
+            capture.LoadImage(File.ReadAllBytes(ShareSDKStandIn.Shared[2].Split('|')[1]));
+            Assert.Equal(new[] { 3456, 1944 }, new[] { capture.width, capture.height });
 
             app.Click("ShareView/_Back");
             Assert.True(app.IsShown("InteractionView") && !app.IsShown("ShareView"));
