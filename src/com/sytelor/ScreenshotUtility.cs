@@ -45,14 +45,18 @@ namespace com.sytelor
 				float yMax = Mathf.Clamp(Mathf.Max(a.y, b.y), 0, Screen.height);
 				rect = new Rect(xMin, yMin, Mathf.Max(1, xMax - xMin), Mathf.Max(1, yMax - yMin));
 			}
-			var screen = new Texture2D((int) rect.width, (int) rect.height, TextureFormat.RGB24, false);
-			screen.ReadPixels(rect, 0, 0);
-			var texture = new Texture2D(screen.width * scale, screen.height * scale, TextureFormat.RGB24, false);
-			for (int y = 0; y < texture.height; y++)
+			var texture = new Texture2D((int) rect.width, (int) rect.height, TextureFormat.RGB24, false);
+			texture.ReadPixels(rect, 0, 0);
+			if (scale > 1)
 			{
-				for (int x = 0; x < texture.width; x++)
+				Texture2D screen = texture;
+				texture = new Texture2D(screen.width * scale, screen.height * scale, TextureFormat.RGB24, false);
+				for (int y = 0; y < texture.height; y++)
 				{
-					texture.SetPixel(x, y, screen.GetPixel(x / scale, y / scale));
+					for (int x = 0; x < texture.width; x++)
+					{
+						texture.SetPixel(x, y, screen.GetPixel(x / scale, y / scale));
+					}
 				}
 			}
 			texture.Apply();
