@@ -153,6 +153,21 @@ public class RoomTests
     }
 
     [Fact]
+    public void TapPavesNothingWhenTheRoomOpensAgainWithNothingChosen()
+    {
+        using (TestApp app = new TestApp())
+        {
+            OpenRoom(app, 0);
+            TapProduct(app, "Carrara white");
+            Tap(app, Area("DM/DM_1"));
+            app.Click(View + "_back");
+            app.Click("SceneView/_roomList/Item0");
+            Tap(app, Area("QM/QM_1"));
+            Assert.False(CanUndo(app));
+        }
+    }
+
+    [Fact]
     public void GapPanelSetsTheTappedAreasGapWidthAndColourAndTheSliderSetsReflection()
     {
         using (TestApp app = new TestApp())

@@ -48,6 +48,19 @@ namespace com.sytelor
 		}
 
 		/// <summary>
+		/// Forgets the chosen pattern, products and area, so a room that opens starts with nothing chosen.
+		/// </summary>
+		public void Clear()
+		{
+			PavingTypeItem = null;
+			ProductItem_Main = null;
+			ProductItem_Red = null;
+			ProductItem_Green = null;
+			ProductItem_Blue = null;
+			_currentArea = null;
+		}
+
+		/// <summary>
 		/// Starts a gap adjustment on the last tapped area and gives its material (null when no
 		/// area was tapped yet).
 		/// </summary>

@@ -558,6 +558,8 @@ namespace com.sytelor
                 }
                 //热点管理器清理
                 Singleton<HotspotManager>.Instance.Clear();
+                //铺贴选择清理
+                Singleton<PavingManager>.Instance.Clear();
                 //音频管理器
                 Singleton<AudioManager>.Instance.Stop();
                 //语音播报
