@@ -103,6 +103,8 @@ public class SceneHotSpotViewModel : MonoBehaviour
         _Waiting.SetActive(true);
 
         _isBack = false;
+        // 上一个户型图加载失败时留下的切换不再生效
+        SwitchHotSpotImageAction = null;
 
         _houseName.text = houseModel.name;
 

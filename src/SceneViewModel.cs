@@ -154,11 +154,17 @@ public class SceneViewModel : MonoBehaviour
         PopupsManager.ShowLoading();
         model.Download(progress =>
         {
-            if (!isEnded && progress >= 1f)
+            if (isEnded) return;
+            if (progress >= 1f)
             {
                 isEnded = true;
                 PopupsManager.Close();
                 _OpenHouse(model, info.UITex);
+            }
+            else if (!model.IsDownloading())
+            {
+                isEnded = true;
+                _ShowFailed();
             }
         });
     }

@@ -51,7 +51,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void RoomWhoseDownloadFailsClosesLoadingAndShowsTheToast()
+    public void RoomOrHouseWhoseDownloadFailsClosesLoadingAndShowsTheToast()
     {
         using (TestApp app = new TestApp())
         {
@@ -62,6 +62,11 @@ public class SceneTests
             Assert.False(app.IsShown("Loading"));
             Assert.Equal("场景加载失败！", app.Text("Toast/_text"));
             Assert.False(app.IsShown("InteractionView"));
+
+            app.Wait(2.5f);
+            app.Click("SceneView/_houseList/Item0");
+            Assert.False(app.IsShown("Loading"));
+            Assert.True(app.IsShown("Toast"));
         }
     }
 
@@ -95,7 +100,7 @@ public class SceneTests
     }
 
     [Fact]
-    public void HouseOpensWhenItsRoomsWereDownloadedBefore()
+    public void HouseOpensWhenItsRoomsWereDownloadedBeforeAndGrowsAgainAfterAFailedMap()
     {
         using (TestApp app = new TestApp())
         {
@@ -106,7 +111,16 @@ public class SceneTests
                 app.Click("SceneView/_roomList/Item" + i);
                 app.Click("InteractionView/_back");
             }
+            app.Server.Stop();
             app.Click("SceneView/_houseList/Item0");
+            Assert.True(app.IsShown("Toast"));
+            app.Wait(1.5f);
+            app.Click("SceneHotSpotView/_back");
+            app.Wait(1.5f);
+            app.Server.Start(new System.Uri(app.Server.BaseUrl).Port, Path.Combine(System.AppContext.BaseDirectory, "data"));
+
+            app.Click("SceneView/_houseList/Item0");
+            Assert.False(app.IsShown("SceneHotSpotView/_hotSpotObjParent/house1(Clone)"));
             app.Wait(1.5f);
             Assert.True(app.IsShown("SceneHotSpotView/_hotSpotObjParent/house1(Clone)"));
         }

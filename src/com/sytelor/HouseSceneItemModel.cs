@@ -385,6 +385,16 @@ namespace com.sytelor
 											{
 												item.Download(value =>
 												{
+													// 房间下载失败，户型下载随之结束
+													if (value <= 0)
+													{
+														this._isDownloading = false;
+														if (onProgress != null)
+														{
+															onProgress(value);
+														}
+														return;
+													}
 													// Only completed rooms count. With 4 rooms, each
 													// finish adds 1, giving 0.25, 0.5, 0.75, 1.
 													if (onProgress != null && value >= 1f)
@@ -433,6 +443,16 @@ namespace com.sytelor
 									{
 										item.Download(value =>
 										{
+											// 房间下载失败，户型下载随之结束
+											if (value <= 0)
+											{
+												this._isDownloading = false;
+												if (onProgress != null)
+												{
+													onProgress(value);
+												}
+												return;
+											}
 											if (!dic.ContainsKey(item))
 											{
 												dic.Add(item, value);
