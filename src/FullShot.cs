@@ -180,6 +180,13 @@ public class FullShot : MonoBehaviour {
                                 _OnCancel();
                                 ViewManager.ShowView(ViewName.FullShotListView);
                                 ViewManager.HideView(ViewName.InteractionView);
+                                com.sytelor.AppConfig.RoomRoot.gameObject.SetActive(false);
+                                FullShotListViewModel._instance._backDel = () =>
+                                {
+                                    ViewManager.ShowView(ViewName.InteractionView);
+                                    ViewManager.DeleView(ViewName.FullShotListView);
+                                    com.sytelor.AppConfig.RoomRoot.gameObject.SetActive(true);
+                                };
                             }, () =>
                             {
                             });

@@ -84,6 +84,9 @@ public class FullShotTests
             if (official)
             {
                 Assert.True(app.IsShown("FullShotListView"));
+                Assert.False(AppConfig.RoomRoot.gameObject.activeSelf);
+                app.Click("FullShotListView/_back");
+                Assert.True(app.IsShown("InteractionView") && AppConfig.RoomRoot.gameObject.activeSelf);
                 return;
             }
             app.Type(Shot + "_input", "Fourth");
