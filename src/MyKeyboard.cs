@@ -61,7 +61,7 @@ public class MyKeyboard : MonoBehaviour
         {
             input.value = value.Length > 0 ? value.Substring(0, value.Length - 1) : value;
         }
-        else
+        else if (key.name != "." || !value.Contains("."))
         {
             input.value = value + key.name;
         }

@@ -99,6 +99,10 @@ public class MoreTests
             app.Frames();
             Host.SetKey(KeyCode.Return, false);
             Assert.Same(app.Get<UIInput>("CalculatorView/_houseWidth"), app.Get<CalculatorViewModel>("CalculatorView").CurrentInput);
+            // The keypad adds a second decimal point to no value.
+            app.Click("CalculatorView/Keyboard/.");
+            app.Click("CalculatorView/Keyboard/.");
+            Assert.Equal("4.", app.Get<UIInput>("CalculatorView/_houseWidth").value);
 
             app.Click("CalculatorView/_back");
             Assert.True(app.IsShown("MoreView"));
