@@ -178,15 +178,7 @@ public class FullShot : MonoBehaviour {
                             com.sytelor.PopupsManager.ShowConfirm(txt, sure, restore, () =>
                             {
                                 _OnCancel();
-                                ViewManager.ShowView(ViewName.FullShotListView);
-                                ViewManager.HideView(ViewName.InteractionView);
-                                com.sytelor.AppConfig.RoomRoot.gameObject.SetActive(false);
-                                FullShotListViewModel._instance._backDel = () =>
-                                {
-                                    ViewManager.ShowView(ViewName.InteractionView);
-                                    ViewManager.DeleView(ViewName.FullShotListView);
-                                    com.sytelor.AppConfig.RoomRoot.gameObject.SetActive(true);
-                                };
+                                _OpenFullShotList();
                             }, () =>
                             {
                             });
@@ -432,6 +424,22 @@ public class FullShot : MonoBehaviour {
     }
 
     /// <summary>
+    /// Shows the panorama list in place of the room; its back returns to the room.
+    /// </summary>
+    void _OpenFullShotList()
+    {
+        ViewManager.ShowView(ViewName.FullShotListView);
+        ViewManager.HideView(ViewName.InteractionView);
+        com.sytelor.AppConfig.RoomRoot.gameObject.SetActive(false);
+        FullShotListViewModel._instance._backDel=()=> 
+        {
+            ViewManager.ShowView(ViewName.InteractionView);
+            ViewManager.DeleView(ViewName.FullShotListView);
+            com.sytelor.AppConfig.RoomRoot.gameObject.SetActive(true);
+        };
+    }
+
+    /// <summary>
     /// Trial accounts open the panorama they just generated. Other accounts go to the panorama
     /// list. Either way, the back action restores the interaction view and the room.
     /// </summary>
@@ -465,15 +473,7 @@ public class FullShot : MonoBehaviour {
                  }
                  else
                  {
-                     ViewManager.ShowView(ViewName.FullShotListView);
-                     ViewManager.HideView(ViewName.InteractionView);
-                     com.sytelor.AppConfig.RoomRoot.gameObject.SetActive(false);
-                     FullShotListViewModel._instance._backDel=()=> 
-                     {
-                         ViewManager.ShowView(ViewName.InteractionView);
-                         ViewManager.DeleView(ViewName.FullShotListView);
-                         com.sytelor.AppConfig.RoomRoot.gameObject.SetActive(true);
-                     };
+                     _OpenFullShotList();
                  }
              }
              else
