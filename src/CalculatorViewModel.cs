@@ -271,14 +271,15 @@ public class CalculatorViewModel : MonoBehaviour
     double GetValue(UIInput input)
     {
         // Text that does not start with a digit counts as 0. An empty field also fails the
-        // pattern, so it gives 0 as well.
+        // pattern, so it gives 0 as well, and so does text that is no number, such as 5.5.5.
         string value = input.value;
 
         if (!regNum.IsMatch(value))
         {
             return 0;
         }
-        return string.IsNullOrEmpty(value) ? 0 : double.Parse(value);
+        double result;
+        return double.TryParse(value, out result) ? result : 0;
     }
 
     #endregion

@@ -113,6 +113,7 @@ public class MoreTests
     [Theory]
     [InlineData("600", "80", "50", "120", "12000.0")]
     [InlineData("600", "x5", "x5", "80", "8000.0")]
+    [InlineData("600", "5.5.5", "5.5.5", "80", "8000.0")]
     [InlineData("0", "5", "5", "", "0.0")]
     public void CalculatorClampsTheRateAndClearsTheTotalsOnAZeroTileSide(string tileWidth, string rate, string shownRate, string tiles, string cost)
     {
