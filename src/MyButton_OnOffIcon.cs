@@ -34,7 +34,10 @@ public class MyButton_OnOffIcon : MonoBehaviour
 
     void OnDestroy()
     {
-        LastButton = null;
+        if (LastButton == this)
+        {
+            LastButton = null;
+        }
     }
 
     /// <summary>
@@ -72,8 +75,8 @@ public class MyButton_OnOffIcon : MonoBehaviour
             return;
         }
 
-        LastButton._btnName.color = _defaultColor;
-        _SetEnglishName(LastButton, _defaultColor);
+        LastButton._btnName.color = LastButton._defaultColor;
+        _SetEnglishName(LastButton, LastButton._defaultColor);
 
         LastButton._btnSelectIco.SetActive(false);
 

@@ -20,7 +20,10 @@ public class QDPaveType : MonoBehaviour
 
     private void OnDestroy()
     {
-        _LastQDPaveType = null;
+        if (_LastQDPaveType == this)
+        {
+            _LastQDPaveType = null;
+        }
     }
 
     public void SetSelect()

@@ -28,7 +28,7 @@ public class SwitchTween : MonoBehaviour
     /// </summary>
     static List<SwitchTween> _SwitchTween = new List<SwitchTween>();
 
-    void Start()
+    void Awake()
     {
         _Trans = transform;
         EventDelegate.Add(_Tween.onFinished, ColoseTween, false);
@@ -57,7 +57,7 @@ public class SwitchTween : MonoBehaviour
             return;
         }
 
-        _Trans.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         int count = _SwitchTween.Count;
         if(count > 0)
         {

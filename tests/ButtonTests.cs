@@ -25,6 +25,8 @@ public class ButtonTests
         using (TestApp app = new TestApp(false))
         {
             MyButton_OnOffIcon home = Make<MyButton_OnOffIcon>(), more = Make<MyButton_OnOffIcon>();
+            Color32 grey = new Color32(128, 128, 128, 255);
+            Set(more, "_defaultColor", grey);
             ShowroomScene.Tap(home.gameObject);
             Assert.True(home.transform.Find("_btnSelectIco").gameObject.activeSelf);
             Assert.Equal((Color)Manager.SelectColor, home.transform.Find("_btnName").GetComponent<UILabel>().color);
@@ -32,14 +34,26 @@ public class ButtonTests
             Assert.False(home.transform.Find("_btnSelectIco").gameObject.activeSelf);
             Assert.Equal(Color.white, home.transform.Find("_btnName").GetComponent<UILabel>().color);
             Assert.Same(more, MyButton_OnOffIcon.LastButton);
+            // Another button going away keeps the selection; the next tap resets it in its own colour.
+            UnityEngine.Object.Destroy(Make<MyButton_OnOffIcon>().gameObject);
+            app.Frames(1);
+            ShowroomScene.Tap(home.gameObject);
+            Assert.False(more.transform.Find("_btnSelectIco").gameObject.activeSelf);
+            Assert.Equal((Color)grey, more.transform.Find("_btnName").GetComponent<UILabel>().color);
 
-            SwitchTween left = Make<SwitchTween>(), right = Make<SwitchTween>();
-            foreach (SwitchTween s in new[] { left, right })
+            SwitchTween[] tweens = new SwitchTween[2];
+            for (int i = 0; i < 2; i++)
             {
-                Set(s, "_Tween", s.gameObject.AddComponent<TweenPosition>());
+                GameObject prefab = Host.MakePlaceholder(typeof(SwitchTween));
+                SwitchTween s = prefab.GetComponent<SwitchTween>();
+                Set(s, "_Tween", prefab.AddComponent<TweenPosition>());
                 Set(s, "_Startpos", new Vector3(-100, 0, 0));
                 Set(s, "_EndPos", new Vector3(100, 0, 0));
+                // The right tween starts hidden, so it has not woken when it is first played.
+                prefab.SetActive(i == 0);
+                tweens[i] = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<SwitchTween>();
             }
+            SwitchTween left = tweens[0], right = tweens[1];
             app.Frames(1);
             left.PlayTween();
             app.Wait(1.1f);
