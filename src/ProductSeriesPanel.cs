@@ -59,9 +59,9 @@ public class ProductSeriesPanel : MonoBehaviour
     {
         ProductPanel._Instance._openSeries._SelectAction = () =>
         {
-            // Categories are loaded only on the first open; later opens reuse the last level
-            // shown.
-            if (_isStart)
+            // Categories are loaded on the first open, and again while none has loaded; later
+            // opens reuse the last level shown.
+            if (_isStart || _categoryItem.Count < 1)
             {
                 InitSeries();
             }

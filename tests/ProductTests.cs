@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -67,6 +68,34 @@ public class ProductTests
             app.Click("InteractionView/ProductPanel/_backSeries");
             Assert.Equal(new[] { "Oak plank" }, Products(app));
             Assert.True(app.IsShown("InteractionView/ProductPanel/_mOpenSeries"));
+        }
+    }
+
+    [Fact]
+    public void SeriesAreAskedForAgainWhenTheFirstOpenGotNone()
+    {
+        using (TestApp app = new TestApp())
+        {
+            RoomTests.OpenRoom(app, 0);
+            foreach (string file in Directory.GetFiles(com.sytelor.AppConfig.CacheDirectory, "goods_class-*"))
+            {
+                File.Delete(file);
+            }
+            Host.Reset();
+            ShowroomScene.Build();
+            app.Frames();
+            app.Login();
+            // The room opens from its downloaded files while the server is away.
+            app.Server.Stop();
+            app.Click("HomeView/_interaction");
+            app.Click("SceneView/_roomList/Item0");
+            app.Click("InteractionView/ProductPanel/_mOpenSeries");
+            Assert.Empty(Categories(app));
+            app.Click("InteractionView/ProductSeriesPanel/_seriesBg/_mClose");
+
+            app.Server.Start(new System.Uri(app.Server.BaseUrl).Port, Path.Combine(System.AppContext.BaseDirectory, "data"));
+            app.Click("InteractionView/ProductPanel/_mOpenSeries");
+            Assert.Equal(new[] { "Floor tiles", "Wall tiles" }, Categories(app));
         }
     }
 
