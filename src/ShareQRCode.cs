@@ -65,10 +65,13 @@ public class ShareQRCode : MonoBehaviour
             if (_confirmAction != null)
             {
                 // The lambda reads the field when clicked, so it runs the latest confirm action
-                // passed to OnOpen.
+                // passed to OnOpen, and nothing when the latest was null.
                 UIEventListener.Get(_sure).onClick += (g) =>
                 {
-                    _confirmAction();
+                    if (_confirmAction != null)
+                    {
+                        _confirmAction();
+                    }
                 };
             }
             if (cancel != null)
@@ -95,8 +98,8 @@ public class ShareQRCode : MonoBehaviour
     }
 
     /// <summary>
-    /// Needs _startPos to be non-null; the popup scales and fades in, moving from the opener's
-    /// position converted to this object's parent space.
+    /// The popup scales and fades in, moving from the opener's position converted to this object's
+    /// parent space; with no opener it grows where its move ends.
     /// </summary>
     private void _Open()
     {
@@ -109,7 +112,7 @@ public class ShareQRCode : MonoBehaviour
         _tweenA.Play(true);
         _tweenS.Play(true);
         //动画开始位置
-        Vector3 _startPosition = transform.parent.InverseTransformPoint(_startPos.position);
+        Vector3 _startPosition = _startPos != null ? transform.parent.InverseTransformPoint(_startPos.position) : _tweenPos.to;
         //设置动画的初始位置
         transform.localPosition = _startPosition;
         _tweenPos.from = _startPosition;
