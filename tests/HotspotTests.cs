@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net.Http;
 using System.Text;
 using LitJson;
@@ -64,6 +65,12 @@ public class HotspotTests
         using (TestApp app = new TestApp())
         {
             RoomTests.OpenRoom(app, 0);
+            // Saved on a device whose numbers take a decimal comma, read back on one whose take a point.
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
             app.Click(Panel + "_edit");
             Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
             app.Click(Panel + "_addNavigation");
@@ -77,7 +84,8 @@ public class HotspotTests
 
             GameObject marker = app.Find(Panel + "Hotspot1000");
             Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height, 0);
-            RoomTests.Drag(app, marker, new Vector2(0, Screen.height / 2f));
+            RoomTests.Drag(app, marker, new Vector2(Screen.width / 4f, Screen.height / 2f));
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             Assert.True(float.Parse(ServerHotspots(app).Find(h => h.id == "1000").world_position_y) > 0);
             Vector3 moved = marker.transform.localPosition;
             Assert.True(moved.y > 0);
@@ -93,6 +101,7 @@ public class HotspotTests
             app.Click(Panel + "Hotspot1000/_delete");
             Assert.Null(ShowroomScene.Find(Panel + "Hotspot1000"));
             Assert.Equal(new[] { "1", "2" }, ServerHotspots(app).ConvertAll(h => h.id));
+            CultureInfo.CurrentCulture = culture;
         }
     }
 }

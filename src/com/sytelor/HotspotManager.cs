@@ -1,6 +1,7 @@
 using System;
 using Vectorform.Hysight;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace com.sytelor
@@ -50,11 +51,10 @@ namespace com.sytelor
             // A marker already present keeps its first point; a second call does not overwrite it.
             if (!_dicts.ContainsKey(uiObj))
             {
-                // float.Parse uses the current culture and throws on text it cannot read, so
-                // stored coordinates must parse in that culture.
-                float x = float.Parse(model.world_position_x);
-                float y = float.Parse(model.world_position_y);
-                float z = float.Parse(model.world_position_z);
+                // Stored coordinates take a decimal point whatever the device's culture.
+                float x = float.Parse(model.world_position_x, CultureInfo.InvariantCulture);
+                float y = float.Parse(model.world_position_y, CultureInfo.InvariantCulture);
+                float z = float.Parse(model.world_position_z, CultureInfo.InvariantCulture);
                 _dicts.Add(uiObj, new Vector3(x, y, z));
             }
         }
@@ -119,10 +119,10 @@ namespace com.sytelor
                 _dicts[uiObj] = targetWorldPosition;
             }
 
-            // Written with the current culture's ToString, matching the parse in AddToDict.
-            model.world_position_x = targetWorldPosition.x.ToString();
-            model.world_position_y = targetWorldPosition.y.ToString();
-            model.world_position_z = targetWorldPosition.z.ToString();          
+            // Written with a decimal point, matching the parse in AddToDict.
+            model.world_position_x = targetWorldPosition.x.ToString(CultureInfo.InvariantCulture);
+            model.world_position_y = targetWorldPosition.y.ToString(CultureInfo.InvariantCulture);
+            model.world_position_z = targetWorldPosition.z.ToString(CultureInfo.InvariantCulture);          
 
             ModelInfo.OnHotspotAdd(model, (kvp) =>
             {

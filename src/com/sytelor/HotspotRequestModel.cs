@@ -29,7 +29,7 @@ namespace com.sytelor
 		
 		/// <summary>
 		/// Builds an unsaved hotspot: id stays empty until the server assigns one, and the
-		/// coordinates are turned into strings with the current culture's number format.
+		/// coordinates are turned into strings with a decimal point whatever the culture.
 		/// </summary>
 		public HotspotItemModel(HotspotType hotspotType, UnityEngine.Vector3 worldPos) : base()
 		{
@@ -38,9 +38,9 @@ namespace com.sytelor
 			// Only the exact language name "Chinese" gets the Chinese placeholder; every other
 			// language gets "Untitled".
 			name = "Chinese" == Lean.LeanLocalization.CurrentLanguage ? "未命名" : "Untitled";
-			world_position_x = worldPos.x.ToString();
-			world_position_y = worldPos.y.ToString();
-			world_position_z = worldPos.z.ToString();
+			world_position_x = worldPos.x.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			world_position_y = worldPos.y.ToString(System.Globalization.CultureInfo.InvariantCulture);
+			world_position_z = worldPos.z.ToString(System.Globalization.CultureInfo.InvariantCulture);
 			room_scene_id = AppConfig.CurrentRoomSceneInstance.id;
 			hotspot_room_scene_id = string.Empty;
 			hotspot_soft_outfit_id = string.Empty;
