@@ -397,11 +397,14 @@ namespace com.sytelor
 													}
 													// Only completed rooms count. With 4 rooms, each
 													// finish adds 1, giving 0.25, 0.5, 0.75, 1.
-													if (onProgress != null && value >= 1f)
+													if (value >= 1f)
 													{
 														downloaded += value;
 														this._downloadProgress = downloaded / count;
-                                        				onProgress(this._downloadProgress);
+														if (onProgress != null)
+														{
+															onProgress(this._downloadProgress);
+														}
 														if (this._downloadProgress > 0.99f)
 														{
 															this._isDownloading = false;
