@@ -616,8 +616,8 @@ namespace com.sytelor
         //初始化设置
         public bool InitScene(GameObject go)
         {
-            // Returns false on a missing prefab or missing mesh root; the instantiated object is
-            // then left in the scene.
+            // Returns false on a missing prefab or missing mesh root; a scene without its mesh
+            // root is destroyed, so it leaves nothing under RoomRoot.
             if (null == go)
             {
                 Debug.LogError(code + "(Scene) is not found！");
@@ -641,6 +641,7 @@ namespace com.sytelor
             if (null == trans)
             {
                 Debug.LogError(code + "(Mesh) is not found！！");
+                Object.Destroy(go);
                 return false;
             }
 
