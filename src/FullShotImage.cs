@@ -94,8 +94,8 @@ public class FullShotImage : MonoBehaviour
     }
 
     /// <summary>
-    /// Called when a recycled cell is bound to a new model; the placeholder is set first so a stale
-    /// thumbnail never shows while the new one loads.
+    /// Called when a recycled cell is bound to a new model; the placeholder is set first and a late
+    /// thumbnail of an earlier model is dropped, so a stale thumbnail never shows.
     /// </summary>
     public void InfoSet(PanoramaItemModel model)
     {
@@ -106,7 +106,7 @@ public class FullShotImage : MonoBehaviour
         _image.mainTexture = Manager.DefaultImage;
         model.GetThumbnail((tex) =>
         {
-            if (tex != null)
+            if (tex != null && _itemModel == model)
             {
                 _image.mainTexture = tex;
             }
@@ -119,13 +119,15 @@ public class FullShotImage : MonoBehaviour
         else
         {
             _noDownload.SetActive(true);
+            _downloadBtn.SetActive(true);
+            _progress.gameObject.SetActive(false);
             _isDownloading = false;
             _progressValue = 0;
             _lastProgValue = 0;
         }
 
         // A cell that rebinds to the previously selected id takes the selection and clears the
-        // border on the old holder.
+        // border on the old holder; a cell bound to another id shows no border.
         if (_itemModel.id == _lastID)
         {
             if (_last != null && this != _last)
@@ -134,6 +136,10 @@ public class FullShotImage : MonoBehaviour
             }
             _Select();
             _last = this;
+        }
+        else
+        {
+            _RestSelect();
         }
     }
 

@@ -70,6 +70,27 @@ public class PanoramaTests
     }
 
     [Fact]
+    public void ACellRefilledWithAnotherPanoramaShowsItsOwnDownloadAndBorder()
+    {
+        using (TestApp app = new TestApp())
+        {
+            OpenPanoramaList(app);
+            app.Click(List + "Item0/_downloadBtn");
+            // Both panoramas share their faces: with one gone, neither is downloaded.
+            File.Delete(AppConfig.PanoramaImageDirectory + "sky_front.png");
+            app.Type("FullShotListView/_search/_input", "BED");
+            Assert.True(app.IsShown(List + "Item0/_noDownload") && app.IsShown(List + "Item0/_downloadBtn"));
+
+            app.Click(List + "Item0");
+            app.Click("FullShotView/_back");
+            Assert.True(app.IsShown(List + "Item0/_border"));
+            app.Type("FullShotListView/_search/_input", "LIV");
+            Assert.Equal("Living room 1", app.Text(List + "Item0/_name"));
+            Assert.False(app.IsShown(List + "Item0/_border"));
+        }
+    }
+
+    [Fact]
     public void OpenedPanoramaShowsItsMenuMaterialsQRCodeVRAndShares()
     {
         const string view = "FullShotView/";
