@@ -139,15 +139,15 @@ public class CertificateViewModel : MonoBehaviour
         // The item must already be registered by _CateItemListAddComponent, or this lookup throws.
         PictureInfo info = itemList[item];
 
-        // The default image is shown until the thumbnail arrives. The callback captures index, so
-        // a late thumbnail goes to the row it was requested for.
-        info.LoadDefaultImage();
+        // The default image, name and index are shown until the thumbnail arrives. A late thumbnail
+        // of a row the item no longer shows is dropped.
+        info.SetPictureInfo(null, listData[index].name, index);
 
         listData[index].GetThumbnail(image =>
         {
             if (image == null) { image = Manager.DefaultImage; }
 
-            info.SetPictureInfo(image, listData[index].name, index);
+            if (info.Index == index) { info.SetPictureInfo(image, listData[index].name, index); }
         });
 
         info.RollEffct();

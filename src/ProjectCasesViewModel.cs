@@ -69,9 +69,10 @@ public class ProjectCasesViewModel : MonoBehaviour
             return;
         }
 
-        // The thumbnail arrives asynchronously. The default image is shown first so a recycled
-        // item does not keep the previous row's picture in the meantime.
-        picInfo.LoadDefaultImage();
+        // The thumbnail arrives asynchronously. The default image, name and index are shown first so a
+        // recycled item does not keep the previous row's picture in the meantime; a late thumbnail of a
+        // row the item no longer shows is dropped.
+        picInfo.SetPictureInfo(null, _projectCasesData[i].name, i);
 
         _projectCasesData[i].GetThumbnail(image => {
             
@@ -79,7 +80,9 @@ public class ProjectCasesViewModel : MonoBehaviour
                 Debug.Log("没有图片！");
             }
 
-            picInfo.SetPictureInfo(image, _projectCasesData[i].name, i);
+            if (picInfo.Index == i) {
+                picInfo.SetPictureInfo(image, _projectCasesData[i].name, i);
+            }
         });
 
         picInfo.RollEffct();

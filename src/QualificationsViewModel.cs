@@ -74,9 +74,10 @@ public class QualificationsViewModel : MonoBehaviour
             return;
         }
 
-        // The thumbnail arrives asynchronously. The default image is shown first so a recycled
-        // item does not keep another row's picture while it loads.
-        picInfo.LoadDefaultImage();
+        // The thumbnail arrives asynchronously. The default image, name and index are shown first so a
+        // recycled item does not keep another row's picture while it loads; a late thumbnail of a row
+        // the item no longer shows is dropped.
+        picInfo.SetPictureInfo(null, _qualificationsData[i].name, i);
 
         _qualificationsData[i].GetThumbnail(image => {
             if (image == null)
@@ -84,7 +85,10 @@ public class QualificationsViewModel : MonoBehaviour
                 Debug.Log("施工资质没有图片！");
             }
 
-            picInfo.SetPictureInfo(image, _qualificationsData[i].name, i);
+            if (picInfo.Index == i)
+            {
+                picInfo.SetPictureInfo(image, _qualificationsData[i].name, i);
+            }
         });
 
         picInfo.RollEffct();

@@ -70,10 +70,11 @@ public class VideoViewModel : MonoBehaviour
             return;
         }
 
-        picInfo.LoadDefaultImage();
+        picInfo.SetPictureInfo(null, _videoData[i].name, i);
         
-        // Clicks resolve through _videlDataList, which gets an entry for this item only once this
-        // callback has run, even with a null image.
+        // Clicks resolve through _videlDataList, whose entry for this item is the row it shows now;
+        // a late thumbnail of a row the item no longer shows is dropped.
+        _videlDataList[t.gameObject] = _videoData[i];
         _videoData[i].GetThumbnail((image) => 
         {
             if (image == null)
@@ -81,11 +82,10 @@ public class VideoViewModel : MonoBehaviour
                 Debug.Log("视频资源没有图片！");
             }
 
-            if (!_videlDataList.ContainsKey(t.gameObject))
+            if (picInfo.Index == i)
             {
-                _videlDataList.Add(t.gameObject, _videoData[i]);
+                picInfo.SetPictureInfo(image, _videoData[i].name, i);
             }
-            picInfo.SetPictureInfo(image, _videoData[i].name, i);
         });
 
         picInfo.RollEffct();

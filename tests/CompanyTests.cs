@@ -1,3 +1,4 @@
+using System.Reflection;
 using com.sytelor;
 using UnityEngine;
 using Xunit;
@@ -17,6 +18,24 @@ public class CompanyTests
     static bool IsMarked(TestApp app, string item)
     {
         return app.Get<UISprite>(item + "/_border").color == (Color)Manager.SelectColor;
+    }
+
+    /// <summary>
+    /// Gives the list of the view one item object, so a scroll by a line refills Item0 with the next row.
+    /// </summary>
+    static void OneItem(string view, string list)
+    {
+        WrapContent wrap = ((GameObject)Resources.Load("Views/" + view)).transform.Find(list).GetComponent<WrapContent>();
+        typeof(WrapContent).GetField("_maxItems", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wrap, 1);
+    }
+
+    /// <summary>
+    /// Scrolls the list to the line; the frame after it refills the items.
+    /// </summary>
+    static void Scroll(TestApp app, string list, int line)
+    {
+        app.Get<UIScrollView>(list + "/_scrollView").panel.clipOffset = new Vector2(0, -200 * line);
+        app.Frames(1);
     }
 
     [Fact]
@@ -85,6 +104,26 @@ public class CompanyTests
     }
 
     [Theory]
+    [InlineData("CertificateView", "_Certificate", "_cateList", "Quality award")]
+    [InlineData("ProjectCasesView", "_ProjectCases", "_projectCasesList", "City hotel lobby")]
+    [InlineData("QualificationsView", "_Qualifications", "_panoramicList", "ISO 9001")]
+    [InlineData("VideoView", "_Video", "_videoList", "Brand film")]
+    public void ALateThumbnailLeavesTheRecycledItemOnTheRowItShowsNow(string view, string tab, string list, string first)
+    {
+        using (TestApp app = new TestApp())
+        {
+            OneItem(view, list);
+            OpenCompany(app, tab);
+            list = view + "/" + list;
+            // The list shows the second row, then the first again before the second's thumbnail has downloaded.
+            app.Get<WrapContent>(list).BackToList(1, null);
+            app.Get<WrapContent>(list).BackToList(0, null);
+            app.Frames();
+            Assert.Equal(first, app.Text(list + "/Item0/_name"));
+        }
+    }
+
+    [Theory]
     [InlineData("_Certificate", "CertificateView/_cateList", "荣誉证书没有数据！")]
     [InlineData("_ProjectCases", "ProjectCasesView/_projectCasesList", "工程案例没有数据！")]
     [InlineData("_Video", "VideoView/_videoList", "视频资源没有数据！")]
@@ -137,6 +176,19 @@ public class CompanyTests
             Assert.Equal("Brand film", app.Text("VideoView/_videoList/Item0/_name"));
             Assert.Equal("Laying guide", app.Text("VideoView/_videoList/Item1/_name"));
             app.Click("VideoView/_videoList/Item1");
+            Assert.Equal(new[] { "https://example.com/video/laying.mp4" }, Application.OpenedURLs);
+        }
+    }
+
+    [Fact]
+    public void TappingAVideoItemRefilledByAScrollOpensTheVideoItShows()
+    {
+        using (TestApp app = new TestApp())
+        {
+            OneItem("VideoView", "_videoList");
+            OpenCompany(app, "_Video");
+            Scroll(app, "VideoView/_videoList", 1);
+            app.Click("VideoView/_videoList/Item0");
             Assert.Equal(new[] { "https://example.com/video/laying.mp4" }, Application.OpenedURLs);
         }
     }
