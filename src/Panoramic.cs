@@ -25,12 +25,16 @@ public class Panoramic : MonoBehaviour
 
     /// <summary>
     /// The image may arrive later, so the name and data are set first and the image is fitted when
-    /// it arrives.
+    /// it arrives; an image of data the item no longer shows is dropped.
     /// </summary>
     public void SetPanoramicVideoInfo(CompanyPanoramaItemModel panoramicVideo, int index)
     {
         panoramicVideo.GetImage((image) =>
         {
+            if (_panoramicVideo != panoramicVideo)
+            {
+                return;
+            }
             if (image == null)
             {
                 Debug.LogError("智能家居视频图片没有！");
@@ -67,8 +71,8 @@ public class Panoramic : MonoBehaviour
     private static int lastPanoramicVideoID = -1;
     public void ClickItem()
     {
-        // Clicking the selected instance again does nothing.
-        if (this == panoramicVideo) return;
+        // Clicking the selected instance again does nothing while it still shows the selected index.
+        if (this == panoramicVideo && _index == lastPanoramicVideoID) return;
         if(panoramicVideo != null)
         {
             _RestSelect(panoramicVideo);

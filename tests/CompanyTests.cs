@@ -194,6 +194,21 @@ public class CompanyTests
     }
 
     [Fact]
+    public void TappingTheSelectedPanoramaItemRefilledByAScrollOpensThePanoramaItShows()
+    {
+        using (TestApp app = new TestApp())
+        {
+            OneItem("PanoramicListView", "_panoramicList");
+            app.Login();
+            app.Click("HomeView/_panoramic");
+            app.Click("PanoramicListView/_panoramicList/Item0");
+            Scroll(app, "PanoramicListView/_panoramicList", 1);
+            app.Click("PanoramicListView/_panoramicList/Item0");
+            Assert.Equal(new[] { "https://example.com/panorama/hall", "https://example.com/panorama/factory" }, Application.OpenedURLs);
+        }
+    }
+
+    [Fact]
     public void ContactUsShowsTheStoreAndTappingThePhoneCallsIt()
     {
         using (TestApp app = new TestApp())
