@@ -104,12 +104,12 @@ public class Paving : MonoBehaviour
         _name.text = model.name;
 
         // The default image is shown until the asynchronous thumbnail arrives; a null texture
-        // leaves the default in place.
+        // leaves the default in place, and a late thumbnail of an earlier model is dropped.
         _image.mainTexture = Manager.DefaultImage;
 
         model.GetThumbnail((Texture2D tex) =>
         {
-            if (tex != null)
+            if (tex != null && _pavingModel == model)
             {
                 _image.mainTexture = tex;
             }

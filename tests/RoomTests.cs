@@ -249,6 +249,28 @@ public class RoomTests
     }
 
     [Fact]
+    public void APatternRefilledBeforeItsThumbnailArrivesKeepsTheNewPatternsThumbnail()
+    {
+        using (TestApp app = new TestApp())
+        {
+            OpenRoom(app, 0);
+            TapProduct(app, "Carrara white");
+            app.Click(View + "PavePanel/_open");
+            app.Click(View + "PavePanel/_open");
+            // The first pattern's thumbnail downloads again when the patterns open next.
+            File.Delete(AppConfig.PavingThumbnailDirectory + "paving1_v1.png");
+            ShowroomScene.Tap(app.Find(View + "PavePanel/_open"));
+            Paving[] pavings = app.Find(View + "PavePanel/_grid").GetComponentsInChildren<Paving>();
+            pavings[0].InfoSet(pavings[1]._model);
+            UITexture image = pavings[0].transform.Find("_image").GetComponent<UITexture>();
+            Texture shown = image.mainTexture;
+            Assert.NotSame(Manager.DefaultImage, shown);
+            app.Frames();
+            Assert.Same(shown, image.mainTexture);
+        }
+    }
+
+    [Fact]
     public void PairedUseCodesTakeTheirFixedSlots()
     {
         using (TestApp app = new TestApp())
