@@ -157,10 +157,11 @@ public class FullShotImage : MonoBehaviour
             _last._RestSelect();
         }
 
+        PanoramaItemModel model = _itemModel;
         _itemModel.Open((progress) =>
         {
             // 当前全景
-            Manager._currentPanorama = _model;
+            Manager._currentPanorama = model;
 
             // The view is swapped only at full progress; earlier progress calls only set the
             // current panorama.

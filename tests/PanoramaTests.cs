@@ -70,7 +70,7 @@ public class PanoramaTests
     }
 
     [Fact]
-    public void ACellRefilledWithAnotherPanoramaShowsItsOwnDownloadAndBorder()
+    public void ACellRefilledWithAnotherPanoramaShowsItsOwnDownloadAndBorderAndATapOpensTheTappedOne()
     {
         using (TestApp app = new TestApp())
         {
@@ -87,6 +87,13 @@ public class PanoramaTests
             app.Type("FullShotListView/_search/_input", "LIV");
             Assert.Equal("Living room 1", app.Text(List + "Item0/_name"));
             Assert.False(app.IsShown(List + "Item0/_border"));
+
+            // A tap while a search is on its way opens the tapped panorama, whatever the cell shows next.
+            File.Delete(AppConfig.PanoramaImageDirectory + "sky_front.png");
+            app.Get<UIInput>("FullShotListView/_search/_input").value = "BED";
+            ShowroomScene.Tap(app.Find(List + "Item0"));
+            app.Frames();
+            Assert.Equal("Living room 1", Manager._currentPanorama.name);
         }
     }
 
