@@ -70,6 +70,34 @@ public class PanoramaTests
     }
 
     [Fact]
+    public void ACellRefilledWithAnotherPanoramaShowsItsOwnDownloadAndBorderAndATapOpensTheTappedOne()
+    {
+        using (TestApp app = new TestApp())
+        {
+            OpenPanoramaList(app);
+            app.Click(List + "Item0/_downloadBtn");
+            // Both panoramas share their faces: with one gone, neither is downloaded.
+            File.Delete(AppConfig.PanoramaImageDirectory + "sky_front.png");
+            app.Type("FullShotListView/_search/_input", "BED");
+            Assert.True(app.IsShown(List + "Item0/_noDownload") && app.IsShown(List + "Item0/_downloadBtn"));
+
+            app.Click(List + "Item0");
+            app.Click("FullShotView/_back");
+            Assert.True(app.IsShown(List + "Item0/_border"));
+            app.Type("FullShotListView/_search/_input", "LIV");
+            Assert.Equal("Living room 1", app.Text(List + "Item0/_name"));
+            Assert.False(app.IsShown(List + "Item0/_border"));
+
+            // A tap while a search is on its way opens the tapped panorama, whatever the cell shows next.
+            File.Delete(AppConfig.PanoramaImageDirectory + "sky_front.png");
+            app.Get<UIInput>("FullShotListView/_search/_input").value = "BED";
+            ShowroomScene.Tap(app.Find(List + "Item0"));
+            app.Frames();
+            Assert.Equal("Living room 1", Manager._currentPanorama.name);
+        }
+    }
+
+    [Fact]
     public void OpenedPanoramaShowsItsMenuMaterialsQRCodeVRAndShares()
     {
         const string view = "FullShotView/";
