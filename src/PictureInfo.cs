@@ -29,11 +29,6 @@ public class PictureInfo : MonoBehaviour
         get { return _index; }
     }
 
-    public void LoadDefaultImage()
-    {
-        _image.mainTexture = Manager.DefaultImage;
-    }
-
     /// <summary>
     /// A null image keeps the default image.
     /// </summary>
