@@ -146,8 +146,7 @@ namespace com.sytelor
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);            
             // The new point is placed 10 world units along the pointer ray; nothing in the scene
             // is hit-tested.
-            Vector3 worldPos = ray.origin + (ray.direction * 10);
-            return worldPos;
+            return ray.origin + (ray.direction * 10);
         }
 
         private void _Show()

@@ -131,9 +131,9 @@ namespace com.sytelor
 						// Path.Combine uses backslashes on Windows, and the result is used as a
 						// URL.
 						assetURL = assetURL.Replace("\\", "/");
-						AssetUtility.LoadImageImmediate(AppConfig.HouseTypeSmallImageDirectory, assetURL, tex2Ddd =>
+						AssetUtility.LoadImageImmediate(AppConfig.HouseTypeSmallImageDirectory, assetURL, image =>
 						{
-							Singleton<CacheManager>.Instance.AddHouseSceneThumbnailToCache(this.name, TextureUtility.Setting(tex2Ddd, false, TextureWrapMode.Clamp));
+							Singleton<CacheManager>.Instance.AddHouseSceneThumbnailToCache(this.name, TextureUtility.Setting(image, false, TextureWrapMode.Clamp));
 							if (callback != null)
 							{
 								// Reads back from the cache rather than passing the texture on, so
@@ -194,7 +194,7 @@ namespace com.sytelor
 						if (dict != null && dict.room_list != null)
 						{
 							List<RoomSceneItemModel> list = dict.room_list.FindAll(item => { return item.IsDownloaded(); });
-							callback(list.Count == dict.room_list.Count ? true : false);
+							callback(list.Count == dict.room_list.Count);
 						}
 						else
 						{
@@ -309,8 +309,8 @@ namespace com.sytelor
 								RoomSceneDictItemModel dict = kvp.Value.list.Find(item => { return item.house_scene_id == this.id; });
 								if (dict != null && dict.room_list != null)
 								{
-									RoomSceneItemModel downloaded = dict.room_list.Find(item => { bool flag = true; return item.HasUpdate() == flag; });
-									callback(downloaded != null ? true : false);
+									RoomSceneItemModel updatableRoom = dict.room_list.Find(item => item.HasUpdate());
+									callback(updatableRoom != null);
 								}
 								else
 								{
@@ -368,7 +368,7 @@ namespace com.sytelor
 									{
 										if (isNeedUpdate)
 										{
-											List<RoomSceneItemModel> list = dict.room_list.FindAll(f => { bool flag = true; return f.HasUpdate() == flag; });
+											List<RoomSceneItemModel> list = dict.room_list.FindAll(f => f.HasUpdate());
 											if (0 == list.Count)
 											{
 												this._downloadProgress = 1;
@@ -441,7 +441,7 @@ namespace com.sytelor
 									// Keeps the latest progress per room, so repeated callbacks
 									// overwrite instead of accumulating.
 									Dictionary<RoomSceneItemModel, float> dic = new Dictionary<RoomSceneItemModel, float>();
-									int waitTime = 0;
+									int callbackCount = 0;
 									foreach (var item in list)
 									{
 										item.Download(value =>
@@ -461,12 +461,12 @@ namespace com.sytelor
 												dic.Add(item, value);
 											}
 											dic[item] = value;
-											waitTime++;
+											callbackCount++;
 											// Recomputes once every count callbacks, and reports
 											// only once the average reaches 0.99.
-											if (waitTime >= count)
+											if (callbackCount >= count)
 											{
-												waitTime = 0;
+												callbackCount = 0;
 												float total = 0;
 												foreach (var kvpItem in dic)
 												{

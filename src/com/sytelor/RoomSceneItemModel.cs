@@ -395,11 +395,11 @@ namespace com.sytelor
             var asset = asset_name.ToLower();
             // version must parse as an integer or this throws FormatException; a negative value
             // skips the loop and reports not downloaded.
-            var length = int.Parse(version);
+            var currentVersion = int.Parse(version);
             // Scans from the current version down to v0, so an older downloaded copy still counts
             // as downloaded; HasUpdate relies on this to tell "old copy present" from "nothing
             // present".
-            for (var i = length; i >= 0; --i)
+            for (var i = currentVersion; i >= 0; --i)
             {
                 // Version is spliced before the extension, e.g. "room.unity3d" with version 3
                 // becomes "room_v3.unity3d"; Replace hits every dot, so a name with more dots gets
@@ -487,11 +487,11 @@ namespace com.sytelor
             PopupsManager.ShowConfirm("不忘初心，该场景即将还原到最初的样子！", "确认重置", "我再想想", () =>
             {
                 var cacheDir = AppConfig.ClientRoomSceneDataDirectory + id;
-                var cachePngPath = cacheDir + ".jpg";
+                var cacheJpgPath = cacheDir + ".jpg";
                 var cacheJsonPath = cacheDir + ".json";
                 // The memory thumbnail is dropped only when a saved jpg exists, since only then
                 // can it differ from the server thumbnail.
-                if (FileUtility.IsCached(cachePngPath) && null != Singleton<CacheManager>.Instance &&
+                if (FileUtility.IsCached(cacheJpgPath) && null != Singleton<CacheManager>.Instance &&
                     null != Singleton<CacheManager>.Instance.RoomSceneThumbnailList)
                 {
                     var index =
@@ -502,7 +502,7 @@ namespace com.sytelor
                         Singleton<CacheManager>.Instance.RoomSceneThumbnailList.RemoveAt(index);
                     }
                 }
-                FileUtility.Delete(cachePngPath);
+                FileUtility.Delete(cacheJpgPath);
                 FileUtility.Delete(cacheJsonPath);
                 // Runs only after the user confirms; cached files are removed before the in-scene
                 // state is cleared so nothing re-saves the old scheme.
@@ -797,9 +797,9 @@ namespace com.sytelor
                     continue;
                 }
                 //若父物体的名称包含ignore，则直接修复shader
-                if (((Object) child).name.ToLower() == "ignore")
+                if (child.name.ToLower() == "ignore")
                 {
-                    var renderers = ((Component)child).GetComponentsInChildren<Renderer>();
+                    var renderers = child.GetComponentsInChildren<Renderer>();
                     if (renderers != null)
                     {
                         foreach (var render in renderers)
@@ -833,39 +833,39 @@ namespace com.sytelor
                 foreach (Transform item in child)
                 {
                     //呈现元素（模型、文字、精灵图等）
-                    if (null == ((Transform) item).GetComponent<Renderer>())
+                    if (null == item.GetComponent<Renderer>())
                     {
                         continue;
                     }
-                    var mat = ((Transform) item).GetComponent<Renderer>().sharedMaterial;
+                    var mat = item.GetComponent<Renderer>().sharedMaterial;
                     //材质已丢失提示
                     if (null == mat)
                     {
-                        Debug.LogError(string.Format("{0}场景的{1}材质已丢失！", name, ((Component) item).name));
+                        Debug.LogError(string.Format("{0}场景的{1}材质已丢失！", name, item.name));
                         //重新添加材质
                         mat = new Material(Shader.Find("Legacy Shaders/Diffuse"));
-                        ((Component) item).GetComponent<Renderer>().sharedMaterial = mat;
+                        item.GetComponent<Renderer>().sharedMaterial = mat;
                     }
                     //如果包含MeshFilter且没有MeshCollider，则自动添加MeshCollider
-                    if (null != ((Component) item).GetComponent<MeshFilter>() &&
-                        null == ((Component) item).GetComponent<MeshCollider>())
+                    if (null != item.GetComponent<MeshFilter>() &&
+                        null == item.GetComponent<MeshCollider>())
                     {
-                        ((Component) item).gameObject.AddComponent<MeshCollider>();
+                        item.gameObject.AddComponent<MeshCollider>();
                     }
-                    if (((Object) child).name == "DPH" || ((Object) child).name == "QBJQ" ||
-                        ((Object) child).name == "TPH")
+                    if (child.name == "DPH" || child.name == "QBJQ" ||
+                        child.name == "TPH")
                     {
                         #region 地砖、墙拼合、天地拼合
 
                         mat.shader = Shader.Find("SYTELOR/Transparent/Image With Mask");
-                        ((Component) item).GetComponent<Renderer>().enabled = true;
-                        ((Component) item).gameObject.AddComponent<PavingAreaController>()
+                        item.GetComponent<Renderer>().enabled = true;
+                        item.gameObject.AddComponent<PavingAreaController>()
                             .SupportRST();
-                        ((Component) child).gameObject.SetActive(false);
+                        child.gameObject.SetActive(false);
 
                         #endregion
                     }
-                    else if (((Object) child).name == "QHP")
+                    else if (child.name == "QHP")
                     {
                         #region 墙护栏铺装支持缝隙贴图替换
 
@@ -883,30 +883,30 @@ namespace com.sytelor
                         //根据墙体的拼贴比例来截取缝隙贴图
                         ShaderUtility.SetGapScale(mat, mat.mainTextureScale);
                         ShaderUtility.SetGapOffset(mat, mat.mainTextureOffset);
-                        ((Component) item).gameObject.AddComponent<PavingAreaController>()
+                        item.gameObject.AddComponent<PavingAreaController>()
                             .SupportOffsetAndRotation();
 
                         #endregion
                     }
-                    else if (((Object) child).name == "QLMZ")
+                    else if (child.name == "QLMZ")
                     {
                         #region 墙立面
 
                         mat.shader = Shader.Find("SYTELOR/Transparent/Image With Mask");
-                        ((Component) item).GetComponent<Renderer>().enabled = true;
-                        ((Component) item).gameObject.AddComponent<PavingAreaController>()
+                        item.GetComponent<Renderer>().enabled = true;
+                        item.gameObject.AddComponent<PavingAreaController>()
                             .SupportOffsetAndScale();
 
                         #endregion
                     }
-                    else if (((Object) child).name == "DBDJ" || ((Object) child).name == "DBDX")
+                    else if (child.name == "DBDJ" || child.name == "DBDX")
                     {
                         #region 地面叠加、地面镶嵌
 
                         mat.shader = Shader.Find("SYTELOR/YX");
                         ShaderUtility.SetFloat(mat, "_UDirectionDisableRepeat",
-                            "DBDJ" == ((Object) child).name ? 1 : 0);
-                        if ("DBDX" == ((Object) child).name)
+                            "DBDJ" == child.name ? 1 : 0);
+                        if ("DBDX" == child.name)
                         {
                             ShaderUtility.SetGapTexture(mat, AppConfig.GapYX);
                         }
@@ -920,7 +920,7 @@ namespace com.sytelor
 
                         #endregion
                     }
-                    else if (((Object) child).name == "QYX")
+                    else if (child.name == "QYX")
                     {
                         #region 腰线
 
@@ -930,14 +930,14 @@ namespace com.sytelor
                         //根据墙体的拼贴比例来截取缝隙贴图
                         ShaderUtility.SetGapScale(mat, mat.mainTextureScale);
                         ShaderUtility.SetGapOffset(mat, mat.mainTextureOffset);
-                        ((Component) item).gameObject.AddComponent<PavingAreaController>()
+                        item.gameObject.AddComponent<PavingAreaController>()
                             .OnlySupportOffset();
 
                         #endregion
 
                         // Items named with "down" set this flag; despite the name, they are copied
                         // to QYXTop, others to QYXBottom.
-                        bool upDirection = ((Object) item).name.ToLower().Contains("down");
+                        bool upDirection = item.name.ToLower().Contains("down");
                         if (upDirection && mat.HasProperty("_Reverse"))
                         {
                             //反转一些属性（偏移，贴图等）
@@ -957,7 +957,7 @@ namespace com.sytelor
                             // groups, not inside it, so they are not visited again by this loop.
                             var itemYXT = Object.Instantiate(item);
                             itemYXT.SetParent(groupYXT);
-                            ((Object) itemYXT).name = string.Format("QYXTop_{0}",((Object)item).name.Split(new[] {'_'})[2]);
+                            itemYXT.name = string.Format("QYXTop_{0}",item.name.Split(new[] {'_'})[2]);
                             // The copy group takes the source group's transform so copies keep
                             // their place.
                             groupYXT.position = child.position;
@@ -974,12 +974,12 @@ namespace com.sytelor
                             }
                             var itemYXB = Object.Instantiate(item);
                             itemYXB.SetParent(groupYXB);
-                            ((Object) itemYXB).name = string.Format("QYXBottom_{0}",((Object)item).name.Split(new[] {'_'})[2]);
+                            itemYXB.name = string.Format("QYXBottom_{0}",item.name.Split(new[] {'_'})[2]);
                             groupYXB.position = child.position;
                             groupYXB.rotation = child.rotation;
                         }
                     }
-                    else if (((Object) child).name == "QYXTop")
+                    else if (child.name == "QYXTop")
                     {
                         mat.shader = Shader.Find("SYTELOR/YX");
 
@@ -987,7 +987,7 @@ namespace com.sytelor
                         //根据墙体的拼贴比例来截取缝隙贴图
                         ShaderUtility.SetGapScale(mat, mat.mainTextureScale);
                         ShaderUtility.SetGapOffset(mat, mat.mainTextureOffset);
-                        ((Component) item).gameObject.AddComponent<PavingAreaController>()
+                        item.gameObject.AddComponent<PavingAreaController>()
                             .OnlySupportOffset();
                         if (mat.HasProperty("_Reverse"))
                         {
@@ -996,7 +996,7 @@ namespace com.sytelor
                             mat.SetVector("_GlobalOffset", new Vector2(0, 0.5f));
                         }
                     }
-                    else if (((Object) child).name == "QYXBottom")
+                    else if (child.name == "QYXBottom")
                     {
                         mat.shader = Shader.Find("SYTELOR/YX");
 
@@ -1004,7 +1004,7 @@ namespace com.sytelor
                         //根据墙体的拼贴比例来截取缝隙贴图
                         ShaderUtility.SetGapScale(mat, mat.mainTextureScale);
                         ShaderUtility.SetGapOffset(mat, mat.mainTextureOffset);
-                        ((Component) item).gameObject.AddComponent<PavingAreaController>()
+                        item.gameObject.AddComponent<PavingAreaController>()
                             .OnlySupportOffset();
                         if (mat.HasProperty("_Reverse"))
                         {
@@ -1013,7 +1013,7 @@ namespace com.sytelor
                             mat.SetVector("_GlobalOffset", new Vector2(0, 0));
                         }
                     }
-                    else if (((Object) child).name == "LDD")
+                    else if (child.name == "LDD")
                     {
                         #region 灵动点不接受光照
 
@@ -1021,7 +1021,7 @@ namespace com.sytelor
 
                         #endregion
                     }
-                    else if (((Object) child).name == "MTLM" || ((Object) child).name == "MFM")
+                    else if (child.name == "MTLM" || child.name == "MFM")
                     {
                         #region 每天来慢
 
@@ -1039,11 +1039,11 @@ namespace com.sytelor
                         ShaderUtility.SetGapScale(mat, mat.mainTextureScale);
                         ShaderUtility.SetGapOffset(mat, mat.mainTextureOffset);
 
-                        ((Component) item).gameObject.AddComponent<PavingAreaController>()
+                        item.gameObject.AddComponent<PavingAreaController>()
                             .SupportRST();
                     }
                     //为3d场景中的每一个铺装物体添加方案组件
-                    ((Component) item).gameObject.AddComponent<PavingAreaScheme>();
+                    item.gameObject.AddComponent<PavingAreaScheme>();
                 }
             }
 
