@@ -163,29 +163,29 @@ public class CalculatorViewModel : MonoBehaviour
         {
             // Out-of-range rates are written back into the input, so the field shows the clamped
             // value, not what was typed.
-            var a = GetValue(_attritionRate);
+            var rate = GetValue(_attritionRate);
             // The rate is kept within 0 to _MaxAttritionRate percent and returned as a fraction,
             // so 5 becomes 0.05.
-            if (a > _MaxAttritionRate)
+            if (rate > _MaxAttritionRate)
             {
                 _attritionRate.value = _MaxAttritionRate.ToString();
-                a = _MaxAttritionRate;
+                rate = _MaxAttritionRate;
             }
-            else if (a < 0)
+            else if (rate < 0)
             {
-                _attritionRate.value = ((int)0).ToString();
-                a = 0;
+                _attritionRate.value = 0.ToString();
+                rate = 0;
             }
 
             // This branch is reached only when _MaxAttritionRate is set to 100 or more in the
             // inspector.
-            if (a >= 100)
+            if (rate >= 100)
             {
                 return 999999999999;
             }
             else
             {
-                return a / 100;
+                return rate / 100;
             }
         }
     }
@@ -205,8 +205,8 @@ public class CalculatorViewModel : MonoBehaviour
 
         AddEvent();
 
-        _tileResultDel = new System.Action(OnTitleNum);
-        _costResultDel = new System.Action(OnCost);
+        _tileResultDel = OnTitleNum;
+        _costResultDel = OnCost;
     }
 
     void Update()
@@ -254,7 +254,7 @@ public class CalculatorViewModel : MonoBehaviour
     {
 
         // Before switching fields, a field left empty gets its placeholder text back.
-        if (!(_currentInput == null) && string.IsNullOrEmpty(_currentInput.value))
+        if (_currentInput != null && string.IsNullOrEmpty(_currentInput.value))
         {
             _currentInput.label.text = _currentInput.defaultText;
         }
@@ -305,10 +305,10 @@ public class CalculatorViewModel : MonoBehaviour
 
         // House sides are taken as given and tile sides are scaled by 0.001. For a 5 x 4 house
         // with 600 x 600 tiles: ceil(4 / 0.6) + 1 = 8, and 5 * 8 = 40.
-        double lengthNum = HouseLength * (Math.Ceiling(HouseWidth / (double)(TileWidth * 0.001f)) + 1);
+        double lengthNum = HouseLength * (Math.Ceiling(HouseWidth / (TileWidth * 0.001f)) + 1);
 
         // With the same numbers: ceil(5 / 0.6) + 1 = 10, and 4 * 10 = 40.
-        double widthNum = HouseWidth * (Math.Ceiling(HouseLength / (double)(TileLength * 0.001f)) + 1);
+        double widthNum = HouseWidth * (Math.Ceiling(HouseLength / (TileLength * 0.001f)) + 1);
 
         // The wastage is applied to the sum. With a rate of 5, (40 + 40) * 1.05 = 84.
         double totalNum = (lengthNum + widthNum) * (1 + AttritionRate);

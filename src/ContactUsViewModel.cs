@@ -85,15 +85,12 @@ public class ContactUsViewModel : MonoBehaviour
     void _OnCallPhone(GameObject g)
     {
         // The label text is passed as it is, including the "电话： " prefix.
-        var str = _phone.text;
-
-        NativeManager.CallPhone(str);
+        NativeManager.CallPhone(_phone.text);
 
 
         // This expects an "Alert" object under the UI root, presumably shown by the call. Its
         // width is set to 350.
-        var p = ViewManager.UIRoot.Find("Alert");
-        p.GetComponent<MessageBox>()._SetBackgroundWidth = 350;
+        ViewManager.UIRoot.Find("Alert").GetComponent<MessageBox>()._SetBackgroundWidth = 350;
     }
 
 }

@@ -88,9 +88,9 @@ public class FullShot : MonoBehaviour {
     #region 分享类型
     void _AddShareTypeEvent()
     {
-        UIEventListener.Get(_cancel).onClick += new UIEventListener.VoidDelegate(_OnCancel);
-        UIEventListener.Get(_share720).onClick += new UIEventListener.VoidDelegate(_OnShare720);
-        UIEventListener.Get(_share2D).onClick += new UIEventListener.VoidDelegate(_OnShare2D);
+        UIEventListener.Get(_cancel).onClick += _OnCancel;
+        UIEventListener.Get(_share720).onClick += _OnShare720;
+        UIEventListener.Get(_share2D).onClick += _OnShare2D;
     }
 
     /// <summary>
@@ -217,8 +217,8 @@ public class FullShot : MonoBehaviour {
     #region 创建全景
     void _AddCreatEvent()
     {
-        UIEventListener.Get(_cancelShare).onClick += new UIEventListener.VoidDelegate(_CloseCreat);
-        UIEventListener.Get(_sureShare).onClick += new UIEventListener.VoidDelegate(_SureCreat);
+        UIEventListener.Get(_cancelShare).onClick += _CloseCreat;
+        UIEventListener.Get(_sureShare).onClick += _SureCreat;
     }
 
     /// <summary>
@@ -379,10 +379,10 @@ public class FullShot : MonoBehaviour {
     /// </summary>
     void _AddShareToEvent()
     {
-        UIEventListener.Get(_wechat).onClick += new UIEventListener.VoidDelegate(_ShareToWechat);
-        UIEventListener.Get(_friend).onClick += new UIEventListener.VoidDelegate(_ShareToFriend);
-        UIEventListener.Get(_QQ).onClick += new UIEventListener.VoidDelegate(_ShareToQQ);
-        UIEventListener.Get(_album).onClick += new UIEventListener.VoidDelegate(_ShareToAlbum);
+        UIEventListener.Get(_wechat).onClick += _ShareToWechat;
+        UIEventListener.Get(_friend).onClick += _ShareToFriend;
+        UIEventListener.Get(_QQ).onClick += _ShareToQQ;
+        UIEventListener.Get(_album).onClick += _ShareToAlbum;
 
         UIEventListener.Get(_closeShareTo).onClick += (g) =>
         {
@@ -395,7 +395,7 @@ public class FullShot : MonoBehaviour {
             if (token.Key)
             {
                 _gotoSee.SetActive(true);
-                UIEventListener.Get(_gotoSee).onClick += new UIEventListener.VoidDelegate(_GotoSee);
+                UIEventListener.Get(_gotoSee).onClick += _GotoSee;
             }
             else
             {

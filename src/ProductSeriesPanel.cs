@@ -87,7 +87,7 @@ public class ProductSeriesPanel : MonoBehaviour
     //初始化系列
     public void InitSeries()
     {
-        com.sytelor.ModelInfo.GetGoodsClass((System.Collections.Generic.KeyValuePair<bool, com.sytelor.GoodsClassResponseModel> keyValue) =>
+        com.sytelor.ModelInfo.GetGoodsClass(keyValue =>
         {
             com.sytelor.GoodsClassResponseModel response = keyValue.Value;
 

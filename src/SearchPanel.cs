@@ -65,7 +65,7 @@ public class SearchPanel : MonoBehaviour
     {
         Debug.Log(_searchInput.value);
 
-        com.sytelor.ModelManager.GetSearchInAllProducts(_searchInput.value, (System.Collections.Generic.List<com.sytelor.GoodsCommonItemModel> productList) =>
+        com.sytelor.ModelManager.GetSearchInAllProducts(_searchInput.value, productList =>
         {
             ProductPanel._Instance.InstProduct(productList);
         });

@@ -84,7 +84,7 @@ public class ShareViewModel : MonoBehaviour
             }
             else
             {
-                MaterialInfo materialInfo = UnityEngine.Object.Instantiate<MaterialInfo>(_materialInfo);
+                MaterialInfo materialInfo = Instantiate(_materialInfo);
                 Transform trans = materialInfo.transform;
                 // Setting parent keeps the world transform, so scale and position are reset
                 // afterwards in the grid's local space.
@@ -268,7 +268,7 @@ public class ShareViewModel : MonoBehaviour
             Vector3 wldCenter = ViewManager.UIRoot.InverseTransformPoint (_Center.position);
             Vector3 wldBottom = ViewManager.UIRoot.InverseTransformPoint (_Bottom.position);
 
-            Vector3 targetPos = default (Vector3);
+            Vector3 targetPos;
             // With detailed info the capture runs from _Top down to _Bottom, otherwise only down
             // to _Center.
             if (_IsDetailedInfo.Value)

@@ -41,7 +41,7 @@ public static class ViewManager
                 return null;
             }
 
-            GameObject go = Object.Instantiate(prefab, UIRoot) as GameObject;
+            GameObject go = Object.Instantiate(prefab, UIRoot);
             go.name = name.ToString();
             view = go.transform;
             view.localPosition = Vector3.zero;

@@ -68,10 +68,10 @@ public class WrapContent : MonoBehaviour
         _setItemInfo = setItemInfo;
         _clickEvent = clickEvent;
 
-        int num = Mathf.Min(count, _maxItems);
-        while (_pool.Count < num)
+        int itemCount = Mathf.Min(count, _maxItems);
+        while (_pool.Count < itemCount)
         {
-            GameObject go = Instantiate(_item, _item.transform.parent) as GameObject;
+            GameObject go = Instantiate(_item, _item.transform.parent);
             go.name = "Item" + _pool.Count;
             go.SetActive(true);
             UIEventListener.Get(go).onClick += _OnClick;
@@ -82,10 +82,10 @@ public class WrapContent : MonoBehaviour
             }
         }
 
-        _items = _pool.GetRange(0, num);
+        _items = _pool.GetRange(0, itemCount);
         for (int i = 0; i < _pool.Count; i++)
         {
-            _pool[i].gameObject.SetActive(i < num);
+            _pool[i].gameObject.SetActive(i < itemCount);
         }
 
         if (resetPosition)
@@ -164,10 +164,10 @@ public class WrapContent : MonoBehaviour
     private void _Show(int start)
     {
         _start = start;
-        int num = _items.Count;
-        for (int i = start; i < start + num; i++)
+        int itemCount = _items.Count;
+        for (int i = start; i < start + itemCount; i++)
         {
-            Transform t = _items[i % num];
+            Transform t = _items[i % itemCount];
             int along = i % _perLine;
             int across = i / _perLine;
             t.localPosition = _horizontal

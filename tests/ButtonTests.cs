@@ -5,13 +5,13 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 26: the buttons and toggles and their selection rules.
+/// The buttons and toggles and their selection rules.
 /// </summary>
 public class ButtonTests
 {
     static T Make<T>() where T : Component
     {
-        return ((GameObject)UnityEngine.Object.Instantiate(Host.MakePlaceholder(typeof(T)))).GetComponent<T>();
+        return UnityEngine.Object.Instantiate(Host.MakePlaceholder(typeof(T))).GetComponent<T>();
     }
 
     static void Set(object target, string field, object value)
@@ -51,7 +51,7 @@ public class ButtonTests
                 Set(s, "_EndPos", new Vector3(100, 0, 0));
                 // The right tween starts hidden, so it has not woken when it is first played.
                 prefab.SetActive(i == 0);
-                tweens[i] = ((GameObject)UnityEngine.Object.Instantiate(prefab)).GetComponent<SwitchTween>();
+                tweens[i] = UnityEngine.Object.Instantiate(prefab).GetComponent<SwitchTween>();
             }
             SwitchTween left = tweens[0], right = tweens[1];
             app.Frames(1);
@@ -102,7 +102,7 @@ public class ButtonTests
             Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
             foreach (string name in new[] { "A", "B" })
             {
-                GameObject go = (GameObject)UnityEngine.Object.Instantiate(Host.MakePlaceholder(kind));
+                GameObject go = UnityEngine.Object.Instantiate(Host.MakePlaceholder(kind));
                 Component button = go.GetComponent(kind);
                 foreach (string flag in flags.Split(' ', StringSplitOptions.RemoveEmptyEntries))
                 {

@@ -9,9 +9,6 @@ namespace com.sytelor
 		public string guest_mobile;
 		public string guest_sex;
 		public string guest_addtime;
-		/// <summary>
-		/// No JSON field is named in the shown code for tryoutItem.
-		/// </summary>
 		public TryoutItemModel tryoutItem;
 
 		public string GetCreationTime()
@@ -22,7 +19,7 @@ namespace com.sytelor
 		public bool IsMale()
 		{
 			// Any value other than "1", including null, counts as female.
-			return guest_sex == "1" ? true : false;
+			return guest_sex == "1";
 		}
 
 		public void CallPhone()

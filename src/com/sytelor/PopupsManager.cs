@@ -30,7 +30,7 @@ namespace com.sytelor
 					Debug.LogError("没有弹窗预制体：Popups/" + type);
 					return null;
 				}
-				GameObject go = UnityEngine.Object.Instantiate(prefab, ViewManager.UIRoot) as GameObject;
+				GameObject go = UnityEngine.Object.Instantiate(prefab, ViewManager.UIRoot);
 				go.name = type.ToString();
 				box = go.GetComponent<MessageBox>();
 				_popups[type] = box;
