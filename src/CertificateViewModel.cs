@@ -170,16 +170,16 @@ public class CertificateViewModel : MonoBehaviour
         _bigPictureListPanel.enabled = false;
         BigImageList.Instance.BigPictureListPanel.enabled = false;
 
-        dataList1 = dataList;
-        index1 = index;
-        backToMinList1 = backToMinList;
-        uiTexture1 = uiTexture;
+        _pendingDataList = dataList;
+        _pendingIndex = index;
+        _pendingBackToMinList = backToMinList;
+        _pendingTexture = uiTexture;
     }
 
-    List<CompanyResourceItemModel> dataList1;
-    int index1;
-    BackTransDel backToMinList1;
-    UITexture uiTexture1;
+    List<CompanyResourceItemModel> _pendingDataList;
+    int _pendingIndex;
+    BackTransDel _pendingBackToMinList;
+    UITexture _pendingTexture;
 
     Transform _BackToCateList(int index)
     {
@@ -207,12 +207,12 @@ public class CertificateViewModel : MonoBehaviour
 
         BigImageList.Instance.BigPictureListPanel.enabled = true;
 
-        BigImageList.Instance.SetListData(ref dataList1, index1, backToMinList1, () =>
+        BigImageList.Instance.SetListData(ref _pendingDataList, _pendingIndex, _pendingBackToMinList, () =>
         {
             ViewManager.HideView(ViewName.PictureZoomView);
             PopupsManager.Close();
         }
-        , uiTexture1);
+        , _pendingTexture);
     }
 
 

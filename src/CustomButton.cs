@@ -326,19 +326,19 @@ public class CustomButton : MonoBehaviour {
         _SetColor(btn, btn._icon0Color, btn._icon1Color, btn._nameColor);
     }
 
-    void _SetColor(CustomButton btn, UnityEngine.Color32 color1, UnityEngine.Color32 color2, UnityEngine.Color32 color3)
+    void _SetColor(CustomButton btn, UnityEngine.Color32 icon0Color, UnityEngine.Color32 icon1Color, UnityEngine.Color32 nameColor)
     {
         if (btn._icon0 != null)
         {
-            btn._icon0.color = color1;
+            btn._icon0.color = icon0Color;
         }
         if (btn._icon1 != null)
         {
-            btn._icon1.color = color2;
+            btn._icon1.color = icon1Color;
         }
         if (btn._name != null)
         {
-            btn._name.color = color3;
+            btn._name.color = nameColor;
         }
     }
 

@@ -142,11 +142,11 @@ public class FullShotListViewModel : MonoBehaviour
     // 增加仓位
     private void _OnAddSpace(GameObject g)
     {
-        var _tip1 = Manager.GetCurrentText("联系客服添加仓位\n13800000000", "Contact customer service to add positions \n13800000000", "Contact customer service to add positions \n13800000000");
-        var _tip2 = Manager.GetCurrentText("呼叫", "Call", "Call");
-        var _tip3 = Manager.GetCurrentText("取消", "Cancel", "Cancelar");
+        var _tip = Manager.GetCurrentText("联系客服添加仓位\n13800000000", "Contact customer service to add positions \n13800000000", "Contact customer service to add positions \n13800000000");
+        var _call = Manager.GetCurrentText("呼叫", "Call", "Call");
+        var _cancel = Manager.GetCurrentText("取消", "Cancel", "Cancelar");
 
-        PopupsManager.ShowConfirm(_tip1, _tip2, _tip3,
+        PopupsManager.ShowConfirm(_tip, _call, _cancel,
             () =>
             {
                 // Calls through the number from the official info, not the one in the prompt text,

@@ -19,8 +19,8 @@ public class Panoramic : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
-        panoramicVideo = null;
-        lastPanoramicVideoID = -1;
+        _last = null;
+        _lastIndex = -1;
     }
 
     /// <summary>
@@ -63,23 +63,23 @@ public class Panoramic : MonoBehaviour
         _index = index;
     }
 
-    private static Panoramic panoramicVideo;
+    private static Panoramic _last;
     /// <summary>
     /// Index of the selected item; reused items compare their index with it because the selected
     /// instance may now show other data.
     /// </summary>
-    private static int lastPanoramicVideoID = -1;
+    private static int _lastIndex = -1;
     public void ClickItem()
     {
         // Clicking the selected instance again does nothing while it still shows the selected index.
-        if (this == panoramicVideo && _index == lastPanoramicVideoID) return;
-        if(panoramicVideo != null)
+        if (this == _last && _index == _lastIndex) return;
+        if(_last != null)
         {
-            _RestSelect(panoramicVideo);
+            _RestSelect(_last);
         }
         _Select();
-        panoramicVideo = this;
-        lastPanoramicVideoID = _index;
+        _last = this;
+        _lastIndex = _index;
 
         _panoramicVideo.OpenURL();
     }
@@ -90,9 +90,9 @@ public class Panoramic : MonoBehaviour
     /// </summary>
     public void RollingItem()
     {
-        if(panoramicVideo != null)
+        if(_last != null)
         {
-            if(_index == lastPanoramicVideoID)
+            if(_index == _lastIndex)
             {
                 _Select();
             }

@@ -84,8 +84,8 @@ public class PanoramicListViewModel : MonoBehaviour
 
     void _ClickProduct(GameObject g)
     {
-        Panoramic product = g.GetComponent<Panoramic>();
+        Panoramic panoramic = g.GetComponent<Panoramic>();
 
-        product.ClickItem();
+        panoramic.ClickItem();
     }
 }

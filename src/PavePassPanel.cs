@@ -62,8 +62,8 @@ public class PavePassPanel : MonoBehaviour
         string use = product.goods_common_use;
         // Combine() maps the product's use code to the value tested here; only "9" or "11" takes
         // the paired three-slot layout, and every other code falls to the generic layout.
-        string use1 = use.Combine();
-        if (use1 == "9" || use1 == "11")
+        string combinedUse = use.Combine();
+        if (combinedUse == "9" || combinedUse == "11")
         {
             _OpenBg(int.Parse(pave.display_channel_number));
 

@@ -160,13 +160,13 @@ public class ProductPanel : MonoBehaviour
     public void InstProduct(System.Collections.Generic.List<com.sytelor.GoodsCommonItemModel> productList)
     {
         // A null or empty list yields zero items, which resets the wrap list to empty.
-        int num = 0;
+        int count = 0;
 
         productDataList = productList;
 
-        num = (productDataList == null || productDataList.Count < 1) ? 0 : productDataList.Count;
+        count = (productDataList == null || productDataList.Count < 1) ? 0 : productDataList.Count;
 
-        _productList.SetItemInfo(num, ProductInfo,_ClickProduct, _AddProductComponent, false);
+        _productList.SetItemInfo(count, ProductInfo,_ClickProduct, _AddProductComponent, false);
 
         _productList.RestItemPos();
         _productList.RestListTrans();

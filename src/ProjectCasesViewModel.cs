@@ -127,30 +127,30 @@ public class ProjectCasesViewModel : MonoBehaviour
 
         // The arguments are kept in fields because the zoom-finished callback runs later and has
         // no access to them.
-        dataList1 = dataList;
+        _pendingDataList = dataList;
 
-        index1 = index;
+        _pendingIndex = index;
 
-        backToMinList1 = backToMinList;
+        _pendingBackToMinList = backToMinList;
 
-        uiTexture1 = uiTexture;
+        _pendingTexture = uiTexture;
     }
 
-    List<CompanyResourceItemModel> dataList1 = null;
-    int index1 = 0;
-    BackTransDel backToMinList1 = null;
-    UITexture uiTexture1 = null;
+    List<CompanyResourceItemModel> _pendingDataList = null;
+    int _pendingIndex = 0;
+    BackTransDel _pendingBackToMinList = null;
+    UITexture _pendingTexture = null;
 
     private void _CreatBigImageListView()
     {
         _bigPictureListPanel.enabled = true;
         BigImageList.Instance.BigPictureListPanel.enabled = true;
 
-        BigImageList.Instance.SetListData(ref dataList1, index1, backToMinList1, () =>
+        BigImageList.Instance.SetListData(ref _pendingDataList, _pendingIndex, _pendingBackToMinList, () =>
         {
             ViewManager.HideView(ViewName.PictureZoomView);
             PopupsManager.Close();
-        }, uiTexture1);
+        }, _pendingTexture);
     }
 
     #region 点击返回上级

@@ -185,7 +185,7 @@ public class SettingPanel : MonoBehaviour
         }
 
         _areaShowControl.SetActive(true);
-        int num = (int)Mathf.Ceil(areaNum / 3.0f);
-        _bgSprite.height = 608 + num * 110;
+        int rows = (int)Mathf.Ceil(areaNum / 3.0f);
+        _bgSprite.height = 608 + rows * 110;
     }
 }

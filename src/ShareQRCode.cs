@@ -43,18 +43,18 @@ public class ShareQRCode : MonoBehaviour
             _image.mainTexture = tex;
             // The longer side of the widget before resizing becomes the bound that the texture is
             // fitted into.
-            int _aspectRatio = _image.width >= _image.height ? _image.width : _image.height;
+            int _longerSide = _image.width >= _image.height ? _image.width : _image.height;
 
             // MakePixelPerfect sets the texture's native size, then it is scaled back so neither
             // side exceeds that bound while keeping the aspect ratio.
             _image.MakePixelPerfect();
 
             _image.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
-            _image.width = _aspectRatio;
-            if (_image.height > _aspectRatio)
+            _image.width = _longerSide;
+            if (_image.height > _longerSide)
             {
                 _image.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
-                _image.height = _aspectRatio;
+                _image.height = _longerSide;
             }
         }
 

@@ -19,18 +19,18 @@ public class VideoViewModel : MonoBehaviour
     {
         ModelInfo.GetCompanyResourceCategory((keyValue) => 
         {
-            bool key = keyValue.Key;
-            CompanyResourceCategoryResponseModel value = keyValue.Value;
+            bool state = keyValue.Key;
+            CompanyResourceCategoryResponseModel response = keyValue.Value;
 
             // Videos come from the fourth category (index 3). A failed request or fewer than four
             // categories shows the empty toast.
-            if (!key || value == null || value.list == null || value.list.Count < 4 || value.list[3] == null)
+            if (!state || response == null || response.list == null || response.list.Count < 4 || response.list[3] == null)
             {
                 _InitListItem(null);
                 return;
             }
 
-            ModelManager.GetCompanyResourceData(value.list[3], (list) => 
+            ModelManager.GetCompanyResourceData(response.list[3], (list) => 
             {
                 _InitListItem(list);
             });
@@ -39,21 +39,21 @@ public class VideoViewModel : MonoBehaviour
 
     void _InitListItem(List<CompanyResourceItemModel> listData)
     {
-        int num = 0;
+        int count = 0;
         if (listData == null || listData.Count < 1)
         {
-            num = 0;
+            count = 0;
             PopupsManager.ShowToast("视频资源没有数据！", 2);
         }
         else
         {
-            num = listData.Count;
+            count = listData.Count;
         }
 
         // _videoData may be null here; _SetInfo checks it before indexing.
         _videoData = listData;
 
-        _videoList.SetItemInfo (num, _SetInfo, _ClickProduct, null, false);
+        _videoList.SetItemInfo (count, _SetInfo, _ClickProduct, null, false);
     }
     void _SetInfo(Transform t, int i)
     {    

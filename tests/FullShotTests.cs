@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The room's full-shot share (job 21) and its trial-account branch.
+/// The room's full-shot share and its trial-account branch.
 /// </summary>
 public class FullShotTests
 {

@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The room's hotspots (job 20): markers over their points, what a tap on them opens, and editing them.
+/// The room's hotspots: markers over their points, what a tap on them opens, and editing them.
 /// </summary>
 public class HotspotTests
 {

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 27 (the request and response models through ModelInfo) and the rules of ModelInfo's answers.
+/// The request and response models through ModelInfo, and the rules of ModelInfo's answers.
 /// </summary>
 public class ModelTests
 {

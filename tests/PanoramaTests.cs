@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 22, 23 and 25: the panorama list, an opened panorama, the scene hotspot view.
+/// The panorama list, an opened panorama, the scene hotspot view.
 /// </summary>
 public class PanoramaTests
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The room view's product catalogue (jobs 12 and 13) and the product center (job 2).
+/// The room view's product catalogue and the product center.
 /// </summary>
 public class ProductTests
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The interactive room (jobs 14 to 17) and the rules of its channels, undo and saved schemes.
+/// The interactive room and the rules of its channels, undo and saved schemes.
 /// </summary>
 public class RoomTests
 {

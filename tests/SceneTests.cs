@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Room scenes, house scenes and hotspots (jobs 18 to 20).
+/// Room scenes, house scenes and hotspots.
 /// </summary>
 public class SceneTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 24: the 2D share view of the paved room.
+/// The 2D share view of the paved room.
 /// </summary>
 public class ShareTests
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 28: the utilities.
+/// The utilities.
 /// </summary>
 public class UtilityTests
 {

@@ -37,12 +37,12 @@ namespace com.sytelor
 			Camera cam = UICamera.currentCamera;
 			if (null != cam)
 			{
-				Vector3 a = cam.WorldToScreenPoint(ViewManager.UIRoot.TransformPoint(topLeft));
-				Vector3 b = cam.WorldToScreenPoint(ViewManager.UIRoot.TransformPoint(bottomRight));
-				float xMin = Mathf.Clamp(Mathf.Min(a.x, b.x), 0, Screen.width);
-				float yMin = Mathf.Clamp(Mathf.Min(a.y, b.y), 0, Screen.height);
-				float xMax = Mathf.Clamp(Mathf.Max(a.x, b.x), 0, Screen.width);
-				float yMax = Mathf.Clamp(Mathf.Max(a.y, b.y), 0, Screen.height);
+				Vector3 screenTopLeft = cam.WorldToScreenPoint(ViewManager.UIRoot.TransformPoint(topLeft));
+				Vector3 screenBottomRight = cam.WorldToScreenPoint(ViewManager.UIRoot.TransformPoint(bottomRight));
+				float xMin = Mathf.Clamp(Mathf.Min(screenTopLeft.x, screenBottomRight.x), 0, Screen.width);
+				float yMin = Mathf.Clamp(Mathf.Min(screenTopLeft.y, screenBottomRight.y), 0, Screen.height);
+				float xMax = Mathf.Clamp(Mathf.Max(screenTopLeft.x, screenBottomRight.x), 0, Screen.width);
+				float yMax = Mathf.Clamp(Mathf.Max(screenTopLeft.y, screenBottomRight.y), 0, Screen.height);
 				rect = new Rect(xMin, yMin, Mathf.Max(1, xMax - xMin), Mathf.Max(1, yMax - yMin));
 			}
 			var texture = new Texture2D((int) rect.width, (int) rect.height, TextureFormat.RGB24, false);
