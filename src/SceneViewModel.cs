@@ -88,11 +88,11 @@ public class SceneViewModel : MonoBehaviour
     }
 
     /// <summary>
-    /// Downloads the room scene when needed, then opens it in the room view.
+    /// Downloads the room scene when it is missing or the server has a newer version, then opens it in the room view.
     /// </summary>
     public void OpenRoom(RoomSceneItemModel model)
     {
-        if (model.IsDownloaded())
+        if (model.IsDownloaded() && !model.HasUpdate())
         {
             _OpenRoom(model);
             return;
@@ -144,28 +144,31 @@ public class SceneViewModel : MonoBehaviour
         PictureInfo info = g.GetComponent<PictureInfo>();
         info.SetBorderColor();
         HouseSceneItemModel model = _houses[info.Index];
-        if (model.IsDownloadedHotspotMap())
+        model.HasUpdate(hasUpdate =>
         {
-            _OpenHouse(model, info.UITex);
-            return;
-        }
-
-        bool isEnded = false;
-        PopupsManager.ShowLoading();
-        model.Download(progress =>
-        {
-            if (isEnded) return;
-            if (progress >= 1f)
+            if (model.IsDownloadedHotspotMap() && !hasUpdate)
             {
-                isEnded = true;
-                PopupsManager.Close();
                 _OpenHouse(model, info.UITex);
+                return;
             }
-            else if (!model.IsDownloading())
+
+            bool isEnded = false;
+            PopupsManager.ShowLoading();
+            model.Download(progress =>
             {
-                isEnded = true;
-                _ShowFailed();
-            }
+                if (isEnded) return;
+                if (progress >= 1f)
+                {
+                    isEnded = true;
+                    PopupsManager.Close();
+                    _OpenHouse(model, info.UITex);
+                }
+                else if (!model.IsDownloading())
+                {
+                    isEnded = true;
+                    _ShowFailed();
+                }
+            });
         });
     }
 

@@ -51,6 +51,43 @@ public class SceneTests
     }
 
     [Fact]
+    public void RoomWhoseVersionTheServerRaisedDownloadsTheNewVersionBeforeItOpens()
+    {
+        using (TestApp app = new TestApp())
+        {
+            app.Login();
+            app.Click("HomeView/_interaction");
+            app.Click("SceneView/_roomList/Item0");
+            app.Click("InteractionView/_back");
+            app.Click("SceneView/_back");
+            Assert.True(File.Exists(AppConfig.RoomAssetDirectory + "living_v1.json"));
+
+            // The server starts again with the living room's version raised to 2.
+            string source = Path.Combine(System.AppContext.BaseDirectory, "data");
+            string raised = Path.Combine(Path.GetDirectoryName(Application.persistentDataPath), "server");
+            Directory.CreateDirectory(raised);
+            Directory.CreateSymbolicLink(Path.Combine(raised, "files"), Path.Combine(source, "files"));
+            File.WriteAllText(Path.Combine(raised, "store.json"), File.ReadAllText(Path.Combine(source, "store.json"))
+                .Replace("\"living.json\",\"use_num\":\"0\",\"version\":\"1\"", "\"living.json\",\"use_num\":\"0\",\"version\":\"2\""));
+            app.Server.Stop();
+            app.Server.Start(new System.Uri(app.Server.BaseUrl).Port, raised);
+            app.Click("HomeView/_more");
+            app.Click("MoreView/_Quit");
+            app.Click("Confirm/_confirm");
+            app.Login();
+            ModelManager.OnSync(null);
+            app.Frames();
+
+            app.Click("HomeView/_interaction");
+            app.Click("SceneView/_roomList/Item0");
+            Assert.True(app.IsShown("InteractionView"));
+            Assert.Equal("2", AppConfig.CurrentRoomSceneInstance.version);
+            Assert.True(File.Exists(AppConfig.RoomAssetDirectory + "living_v2.json"));
+            Assert.False(File.Exists(AppConfig.RoomAssetDirectory + "living_v1.json"));
+        }
+    }
+
+    [Fact]
     public void RoomOrHouseWhoseDownloadFailsClosesLoadingAndShowsTheToast()
     {
         using (TestApp app = new TestApp())
